@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace Assets.scripts.Utility {
+    public class ExceptionManager : MonoBehaviour
+    {
+        /// <summary>
+        /// Subscribes to every log message and keeps this object alive across scene loads so the
+        /// subscription persists.
+        /// </summary>
+        void Awake()
+        {
+            Application.logMessageReceived += HandleException;
+            DontDestroyOnLoad(gameObject);
+        }
+
+        /// <summary>
+        /// Receives every log entry, warnings and plain messages included, not only exceptions.
+        /// </summary>
+        void HandleException(string logString, string stackTrace, LogType type)
+        {
+        }
+    }
+}
