@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.scripts.Runtime;
 using Assets.scripts.Utility;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Assets.scripts.Runtime;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,12 +1,11 @@
 using Assets.scripts.Games;
-using Assets.scripts.Runtime;
 using Assets.scripts.Utility;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static Assets.scripts.Static.Static_RuntimeVariable;
+using static Static.Static_RuntimeVariable;
 
 namespace Assets.scripts.Common
 {

@@ -1,7 +1,7 @@
 using Assets.scripts.Common;
-using Assets.scripts.Models;
+using TicketPost_Request = Models.TicketPost_Request;
 using Assets.scripts.Print;
-using Assets.scripts.Static;
+using Static;
 using Assets.scripts.Utility;
 using Newtonsoft.Json;
 using System;
@@ -13,10 +13,10 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static Assets.scripts.Static.Static_Function;
-using static Assets.scripts.Static.Static_RuntimeVariable;
-using static Assets.scripts.Static.Static_FixedVariable;
-using static Assets.scripts.Static.Static_ResultList;
+using static Static.Static_Function;
+using static Static.Static_RuntimeVariable;
+using static Static.Static_FixedVariable;
+using static Static.Static_ResultList;
 
 namespace Assets.scripts.Games
 {

@@ -1,4 +1,3 @@
-using Assets.scripts.Runtime;
 using UnityEngine;
 
 namespace Assets.scripts.Games

@@ -1,4 +1,4 @@
-using Assets.scripts.Static;
+using Static;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -113,7 +113,7 @@ namespace Assets.scripts.Print {
         /// Prints header, summary, item lines, QR code and ticket id, then cuts; DoubleRow places
         /// two items per line.
         /// </summary>
-        public void PrintTicket(String printBrandName, String terminalName, string drawName, int gameID, DateTime drawTime, DateTime TicketTime, decimal totalPoint, List<PrintItems> Details, string barcode, string logo, bool Duplicate, bool DoubleRow = true) {
+        public void PrintTicket(String printBrandName, String terminalName, string drawName, int gameID, DateTime drawTime, DateTime TicketTime, decimal totalPoint, List<WinPrinting.PrintItems> Details, string barcode, string logo, bool Duplicate, bool DoubleRow = true) {
             if (!Static_PrinterVariable.IsConnected || MAndroidJavaObject == null) { return; }
 
             MAndroidJavaObject.Call("setCenter", true);

@@ -1,5 +1,5 @@
 using System;
-using Assets.scripts.Static;
+using Static;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,5 @@
 using System.Security.Cryptography.X509Certificates;
-using Assets.scripts.Static;
+using Static;
 using UnityEngine;
 using UnityEngine.Networking;
 

@@ -4,8 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static Assets.scripts.Static;
-using static Assets.scripts.Static.Static_RuntimeVariable;
+using Static;
+using static Static.Static_RuntimeVariable;
 
 namespace Assets.scripts.Wheel
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.TheFallenGames.OSA.CustomAdapters.GridView;
 using Com.TheFallenGames.OSA.Core;
-using UnityEngine.Profiling;
 using Com.TheFallenGames.OSA.DataHelpers;
 
 /*
