@@ -15,19 +15,28 @@ namespace Tests
         public static string[] Capture(Action print, int pages = 1)
         {
             Directory.CreateDirectory(Folder);
+            Drain(); // jobs of earlier tests land before the snapshot
             var before = Directory.GetFiles(Folder, "*.pdf").ToList();
             print();
             var deadline = DateTime.Now.AddSeconds(30);
             string[] added;
             while ((added = Directory.GetFiles(Folder, "*.pdf").Except(before).ToArray()).Length < pages && DateTime.Now < deadline)
                 Thread.Sleep(200);
-            Thread.Sleep(300); // cups-pdf finishes writing the file
-            return added.OrderBy(f => File.GetLastWriteTime(f)).ThenBy(f => f).Select(Text).ToArray();
+            Drain();
+            added = Directory.GetFiles(Folder, "*.pdf").Except(before).ToArray();
+            return added.OrderBy(f => File.GetLastWriteTime(f)).ThenBy(f => f).Select(f => Run("pdftotext", $"-layout \"{f}\" -")).ToArray();
         }
 
-        static string Text(string pdf)
+        static void Drain()
         {
-            var p = Process.Start(new ProcessStartInfo("pdftotext", $"-layout \"{pdf}\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            for (var deadline = DateTime.Now.AddSeconds(30); Run("lpstat", "-o").Trim() != "" && DateTime.Now < deadline;)
+                Thread.Sleep(200);
+            Thread.Sleep(300); // cups-pdf finishes writing the file
+        }
+
+        static string Run(string program, string args)
+        {
+            var p = Process.Start(new ProcessStartInfo(program, args) { RedirectStandardOutput = true, UseShellExecute = false });
             string text = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             return Regex.Replace(text, "[ \t]+", " ");

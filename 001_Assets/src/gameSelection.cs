@@ -41,9 +41,9 @@ public class gameSelection : MonoBehaviour
     private void FocusLastSelectedItem()
     {
         if (GameBtnList.Count < 1) return;
-        // The stored index counts only active buttons (set in KeyboardSelectionChange) but is used
-        // here on the full list, and it must be below GameBtnList.Count.
-        GameBtnList[Static_RuntimeVariable.LobbyPageSelectedGameIndex]?.SetFocus(true);
+        // The stored index counts only active buttons (set in KeyboardSelectionChange), so it is
+        // used on the shown ones.
+        GameBtnList.Where(x => x.gameObject.activeInHierarchy).ElementAtOrDefault(Static_RuntimeVariable.LobbyPageSelectedGameIndex)?.SetFocus(true);
     }
 
     //Called by Unity Engine
@@ -234,6 +234,8 @@ public class gameSelection : MonoBehaviour
                         var DataSet = ReturnData.datalist.Where(x => x.GameID == item.GameID).FirstOrDefault();
                         if (DataSet != null) item.gameObject.SetActive(DataSet.ActiveInGame);
                     }
+                    RefreshFavList();
+                    FocusLastSelectedItem();
                 }
                 else
                 {
@@ -322,9 +324,9 @@ public class gameSelection : MonoBehaviour
     {
         if (Input.anyKeyDown)
         {
-            // Input is ignored while locked; the Close key works like the Return button.
+            // Input is ignored while locked; the keys go to KeyboardFunction.
             if (Static_RuntimeVariable.LockUserInput) return;
-            if (Input.GetKeyDown(Static_Keyboard.Key_Close)) BackToLoginScene();
+            KeyboardFunction();
         }
     }
 

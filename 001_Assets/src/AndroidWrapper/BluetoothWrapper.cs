@@ -12,10 +12,12 @@ namespace AndroidWrapper
         private AndroidJavaObject _mAndroidJavaObject = null;
 
         /// <summary>
-        /// Stores no listeners and registers no receiver.
+        /// Hands the two listeners to the Java helper as its state interface and registers its receiver.
         /// </summary>
         public void Init(Action OnBluetoothStateONListener, Action OnBluetoothStateOFFListener)
         {
+            MAndroidJavaObject.Call("setBluetoothStateInterface", new BluetoothStateInterface(OnBluetoothStateONListener, OnBluetoothStateOFFListener));
+            registerBluetoothReceiver();
         }
 
         public bool getBlueToothState()

@@ -49,8 +49,17 @@ namespace Assets.scripts.Print
         public void ConnectPrinter()
         {
             // WinPrint needs no connection: it prints to the default printer.
-            if (IsAndroid)
-                AndroidPrinter.ConnectPrinter();
+            if (!IsAndroid)
+                return;
+            // No printer chosen yet (no scene chooses one): the first paired one is saved; saving
+            // drops the Java object, so it is set up again with the callbacks.
+            if (string.IsNullOrEmpty(ZPlayerPrefs.GetString(Static_FixedVariable.key_PrinterAddress)))
+                foreach (var printer in AndroidPrinter.PrinterList().Take(1))
+                {
+                    AndroidPrinter.SavePrinterAddress(printer.Key, printer.Value);
+                    AndroidPrinter.Init(OnPrinterState, OnPrinterError, OnPrinterEvent);
+                }
+            AndroidPrinter.ConnectPrinter();
         }
 
         /// <summary>

@@ -18,6 +18,10 @@ namespace Assets.scripts.Utility {
         /// </summary>
         void HandleException(string logString, string stackTrace, LogType type)
         {
+            // An exception shows the scene's (hidden) error dialog as a bug.
+            if (type != LogType.Exception) return;
+            foreach (var box in Resources.FindObjectsOfTypeAll<ErrorMessageBox>())
+                box.ShowError("Error", logString, ErrorSeverity.Danger, "OK", ErrorCategory.Bug);
         }
     }
 }

@@ -1,0 +1,199 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using GameHost;
+using Models;
+using Newtonsoft.Json;
+using Static;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Static.Static_FixedVariable;
+using static Static.Static_RuntimeVariable;
+
+namespace Tests
+{
+    // Ticket scene, claim window and result history as the host builds them, against the server
+    // stand-in; RT1002 (no AutoClaim, balance 100) plays LC10, tickets posted over HTTP.
+    [Collection("printer")]
+    public class TicketTests : IDisposable
+    {
+        readonly string prefs = Path.GetTempFileName();
+        readonly GameServer.Server server = new GameServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
+
+        public TicketTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
+            Application.platform = RuntimePlatform.LinuxPlayer;
+            Engine.Reset();
+            Scenes.RegisterAll();
+            int port = GameServer.Server.FreePort();
+            server.Start(port);
+            Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
+            Retailer_Data = Call<RetailerLogin_Response>(Static_ServiceVariable.ServiceURL_RetailerLogin,
+                new RetailerLogin_Request { AccessCode = Static_ServiceVariable.AccessCode, Code = "RT1002", Password = "5678" });
+            Static_RuntimeVariable.Common_Request = new Common_Request { AccessCode = Static_ServiceVariable.AccessCode, AuthToken = Retailer_Data.AuthToken, RetailerID = Retailer_Data.ID, GameTypeID = (int)GameType.LC10 };
+            CommonSettings = Call<Sett_CommonKeyVal_Response>(Static_ServiceVariable.ServiceURL_SettKeyValList, Static_RuntimeVariable.Common_Request).datalist;
+            SelectedGameType = GameType.LC10;
+            SelectedChip = DefaultChip = 1;
+            Draw_Data = new GetGameDetails_Response();
+            Result_Data = new GetResult_Response();
+            RepeatCardData.Clear();
+            AdvanceSelectedCount = 0;
+            LockUserInput = EraseModeEnabled = false;
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            File.Delete(prefs);
+        }
+
+        static T Call<T>(string url, object body)
+        {
+            using (var web = new WebClient())
+            {
+                web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                return JsonConvert.DeserializeObject<T>(web.UploadString(url, JsonConvert.SerializeObject(body)));
+            }
+        }
+
+        // Posts "item=point ..." for the open LC10 draw; returns the ticket number.
+        int Post(params string[] items)
+        {
+            var details = items.Select(x => x.Split('=')).Select(x => new TicketPost_Request.TicketDetails { ChanceID = 1, Item = x[0], Point = int.Parse(x[1]) }).ToList();
+            var c = Static_RuntimeVariable.Common_Request;
+            var r = Call<TicketPost_Response>(Static_ServiceVariable.ServiceURL_TicketPost, new TicketPost_Request
+            {
+                AccessCode = c.AccessCode, AuthToken = c.AuthToken, RetailerID = c.RetailerID, GameTypeID = c.GameTypeID,
+                GameID = Call<GetGameDetails_Response>(string.Format(Static_ServiceVariable.ServiceURL_GetGameDetails, c.GameTypeID), c).GameID, TotalAmount = details.Sum(x => x.Point), Details = details
+            });
+            Assert.True(r.Status, r.Message);
+            Retailer_Data.Balance = r.Balance;
+            return r.TicketID;
+        }
+
+        static string Text(string name) => GameObject.Find(name)?.GetComponent<Text>()?.text;
+        static void Run(params string[] commands) => Array.ForEach(commands, c => Host.Run(c));
+
+        // Loads a scene (the ticket scene, or "Game": LC10) and runs frames until done.
+        static void Load(string scene, Func<bool> done)
+        {
+            if (scene == "Game")
+                scene = SceneNameByGameTypeID((int)GameType.LC10);
+            Run("load " + scene);
+            Assert.True(Host.Until(done));
+        }
+
+        // Clicks a button of the ticket row showing this ticket and waits for the popup.
+        static string Row(int ticket, string button)
+        {
+            var row = UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.name == "TicketID" && t.text == ticket.ToString()).transform.parent.name;
+            var popup = UnityEngine.Object.FindObjectOfType<TicketDetails>()._PopupMessageBox.txtMessage;
+            popup.text = "";
+            Run("click " + row + "/" + button);
+            Assert.True(Host.Until(() => popup.text != ""));
+            return popup.text;
+        }
+
+        [Fact]
+        public void List_details_and_reprint_marked_duplicate()
+        {
+            int first = Post("3=2", "7=1"), second = Post("5=4");
+            Load(SceneName_TicketDetails, () => Text("TicketRow 1/TicketID") != null);
+            Assert.Equal(new[] { second + " 4", first + " 3" }, new[] { 0, 1 }.Select(i => Text("TicketRow " + i + "/TicketID") + " " + Text("TicketRow " + i + "/PlayPoint")));
+            Assert.Equal("93", Text("Balance"));
+
+            Run("click TicketRow 1/DetailsBtn");
+            Assert.True(Host.Until(() => Text("ItemRow 1/Item") != null));
+            Assert.Equal("3 2 Single, 7 1 Single", string.Join(", ", new[] { 0, 1 }.Select(i => string.Join(" ", new[] { "Item", "Count", "ChanceType" }.Select(v => Text("ItemRow " + i + "/" + v))))));
+            Run("click CloseDetails");
+
+            // The reprint fetches the ticket first: frames run two seconds for the answer.
+            var printed = PrintedPdf.Capture(() => { Run("click TicketRow 1/PrintBtn"); Host.Until(() => false, 2); }).Single();
+            foreach (var line in new[] { "**Duplicate**", "Total Point: 3", "3 2 7 1", first.ToString() })
+                Assert.Contains(line, printed);
+
+            Run("click Back");
+            Assert.True(Host.Until(() => SceneManager.GetActiveScene().name == SceneNameByGameTypeID((int)GameType.LC10)));
+        }
+
+        [Fact]
+        public void Claim_a_winner_prints_the_receipt_a_loser_or_claimed_one_is_refused()
+        {
+            int winner = Post("3=2"), loser = Post("5=1");
+            server.CloseDraw((int)GameType.LC10, "3");
+            Load(SceneName_TicketDetails, () => Text("TicketRow 1/TicketID") != null);
+            string message = null;
+            var printed = PrintedPdf.Capture(() => message = Row(winner, "ClaimBtn")).Single();
+            Assert.Equal(Message_TicketClaimed + "18", message);
+            Assert.Equal(115m, Retailer_Data.Balance);
+            Assert.Equal("115", Text("Balance"));
+            Assert.True(Host.Until(() => Text("TicketRow 1/ClaimPoint") == "18"));
+            foreach (var line in new[] { "CLAIM RECEIPT", "Lucky Card 10", "Claim Point: 18", winner.ToString() })
+                Assert.Contains(line, printed);
+            Assert.Equal("Ticket already claimed.", Row(winner, "ClaimBtn"));
+            Assert.Equal("Not a winning ticket.", Row(loser, "ClaimBtn"));
+        }
+
+        [Fact]
+        public void Cancel_before_the_draw_refunds_and_prints_after_the_draw_is_refused()
+        {
+            int played = Post("3=2");
+            server.CloseDraw((int)GameType.LC10, "4");
+            int later = Post("6=5");
+            Load(SceneName_TicketDetails, () => Text("TicketRow 1/TicketID") != null);
+            string message = null;
+            var printed = PrintedPdf.Capture(() => message = Row(later, "CancelBtn")).Single();
+            Assert.Equal(Message_TicketCancelled + "5", message);
+            Assert.Equal(98m, Retailer_Data.Balance);
+            foreach (var line in new[] { "CANCEL RECEIPT", "Lucky Card 10", later.ToString() })
+                Assert.Contains(line, printed);
+            Assert.True(Host.Until(() => Text("TicketRow 1/TicketID") == null));
+            Assert.Equal("Draw already played: the ticket cannot be cancelled.", Row(played, "CancelBtn"));
+        }
+
+        [Fact]
+        public void Claim_by_number_from_the_game_scene()
+        {
+            int winner = Post("3=2");
+            server.CloseDraw((int)GameType.LC10, "3");
+            Load("Game", () => Draw_Data.GameID != 0);
+            Host.Frames(61); // the draw after the one closed early is two minutes off: input opens a minute before it
+            string Claim(string number)
+            {
+                Run("type txtTicketNo " + number, "click ClaimButton");
+                Assert.True(Host.Until(() => Text("txtClaimMessage") != ""));
+                return Text("txtClaimMessage");
+            }
+            var printed = PrintedPdf.Capture(() => Assert.Equal(Message_TicketClaimed + "18", Claim(winner.ToString()))).Single();
+            Assert.Contains("CLAIM RECEIPT", printed);
+            Assert.Contains("Claim Point: 18", printed);
+            Assert.Equal("Balance | 116", Text("txtBalance"));
+            Assert.Equal("Ticket already claimed.", Claim(winner.ToString()));
+            Assert.Equal("Unknown ticket.", Claim("999"));
+            Run("type txtBarcode abc", "click ClaimOK");
+            Assert.Equal(Message_InvalidTicketNo, Text("txtClaimMessage"));
+            Run("click ClaimClose");
+            Assert.Null(GameObject.Find("ClaimWindow"));
+        }
+
+        [Fact]
+        public void Result_history_of_today_newest_first_and_an_empty_day()
+        {
+            server.CloseDraw((int)GameType.LC10, "3");
+            server.CloseDraw((int)GameType.LC10, "7");
+            Load("Game", () => Draw_Data.GameID != 0);
+            Run("click ResultButton");
+            Assert.True(Host.Until(() => Text("ResultRow 1/Result") != null));
+            Assert.Equal("7 3", Text("ResultRow 0/Result") + " " + Text("ResultRow 1/Result"));
+            Assert.Equal("7", GameObject.Find("ResultRow 0/ResultImg").GetComponent<Image>().sprite.name);
+            Run("type txtDate " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), "click LoadResult");
+            Assert.True(Host.Until(() => Text("ResultRow 0/Result") == null));
+            Run("click CloseResult");
+            Assert.Null(GameObject.Find("ResultHistory"));
+        }
+    }
+}
