@@ -1,3 +1,4 @@
+// Host example: plays the part of the Unity engine host for the game scripts (a plain stand-in).
 using System.Collections.Generic;
 using System.Linq;
 using Assets.scripts.Common;
