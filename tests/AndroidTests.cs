@@ -68,12 +68,9 @@ namespace Tests
         [Fact]
         public void Ticket_posted_in_the_game_scene_prints_through_the_Android_printer()
         {
-            var server = new GameServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
-            int port = GameServer.Server.FreePort();
-            server.Start(port);
+            var server = TestSession.StartServer();
             try
             {
-                Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
                 Static_RuntimeVariable.Draw_Data = new GetGameDetails_Response();
                 Scenes.RegisterAll();
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_Login);

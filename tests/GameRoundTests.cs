@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Threading;
 using Assets.scripts.Common;
 using Assets.scripts.Games;
 using Assets.scripts.Timer;
 using GameHost;
 using Models;
-using Newtonsoft.Json;
 using Static;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -24,7 +22,7 @@ namespace Tests
     [Collection("printer")]
     public class GameRoundTests : IDisposable
     {
-        readonly GameServer.Server server = new GameServer.Server(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
+        readonly GameServer.Server server;
 
         readonly List<string> errors = new List<string>();
 
@@ -32,9 +30,7 @@ namespace Tests
         {
             Engine.Reset();
             Application.logMessageReceived += Log;
-            int port = GameServer.Server.FreePort();
-            server.Start(port);
-            Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
+            server = TestSession.StartServer();
         }
 
         void Log(string message, string stackTrace, LogType type)
@@ -49,43 +45,11 @@ namespace Tests
             server.Stop();
         }
 
-        static T Call<T>(string url, object body)
-        {
-            using (var web = new WebClient())
-            {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                return JsonConvert.DeserializeObject<T>(web.UploadString(url, JsonConvert.SerializeObject(body)));
-            }
-        }
-
         // The session as LoginScript leaves it.
-        static void Login()
-        {
-            var r = Call<RetailerLogin_Response>(Static_ServiceVariable.ServiceURL_RetailerLogin,
-                new RetailerLogin_Request { AccessCode = Static_ServiceVariable.AccessCode, Code = "RT1001", Password = "1234" });
-            Assert.True(r.Status, r.Message);
-            Retailer_Data = r;
-            Static_RuntimeVariable.Common_Request = new Common_Request { AccessCode = Static_ServiceVariable.AccessCode, AuthToken = r.AuthToken, RetailerID = r.ID, ShowAllDraw = r.ShowAllDraw, DrawSkipID = r.DrawSkipID };
-            CommonSettings = Call<Sett_CommonKeyVal_Response>(Static_ServiceVariable.ServiceURL_SettKeyValList, new Common_Request { AccessCode = Static_ServiceVariable.AccessCode }).datalist;
-        }
+        static void Login() => TestSession.Login("RT1001", "1234", GameType.Unknown);
 
         // Opens the game as the lobby does and waits for its draw details.
-        static GameController Open(GameType type, int chip = 10)
-        {
-            SelectedGameType = type;
-            Static_RuntimeVariable.Common_Request.GameTypeID = (int)type;
-            SelectedChip = DefaultChip = chip;
-            Draw_Data = new GetGameDetails_Response();
-            Result_Data = new GetResult_Response();
-            RepeatCardData.Clear();
-            AdvanceSelectedCount = 0;
-            LockUserInput = EraseModeEnabled = false;
-            SceneManager.Register("Game", () => GameScene.Build(type));
-            SceneManager.LoadScene("Game");
-            Assert.True(Host.Until(() => Draw_Data.GameID != 0));
-            Engine.Frame(Host.FrameSeconds);
-            return UnityEngine.Object.FindObjectOfType<GameController>();
-        }
+        static GameController Open(GameType type, int chip = 10) => TestSession.OpenGame(type, chip);
 
         static string Text(string name) => GameObject.Find(name)?.GetComponent<Text>()?.text;
         static void Click(string name, bool right = false) => Host.Click(GameObject.Find(name), right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left);
@@ -139,7 +103,7 @@ namespace Tests
             Assert.Equal("Balance | 4960", Text("txtBalance"));
             Assert.True(gc._CardList.All(c => c.Quantity == 0));
 
-            var ticket = Call<RetailerTicketDetails_Response>(string.Format(Static_ServiceVariable.ServiceURL_TicketDetails, ticketID), Static_RuntimeVariable.Common_Request);
+            var ticket = TestSession.Call<RetailerTicketDetails_Response>(string.Format(Static_ServiceVariable.ServiceURL_TicketDetails, ticketID), Static_RuntimeVariable.Common_Request);
             Assert.True(ticket.Status, ticket.Message);
             Assert.Equal(draw, ticket.GameID);
             Assert.Equal(40m, ticket.SalePoint);

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using Assets.scripts.Games;
 using GameHost;
 using Models;
-using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Static;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -41,41 +40,15 @@ namespace Tests
             Application.logMessageReceived -= Log;
             server?.Stop();
             File.Delete(prefs);
-            File.Delete(prefs + ".json");
-        }
-
-        static T Call<T>(string url, object body)
-        {
-            using var web = new WebClient();
-            web.Headers[HttpRequestHeader.ContentType] = "application/json";
-            return JsonConvert.DeserializeObject<T>(web.UploadString(url, JsonConvert.SerializeObject(body)));
         }
 
         // Server (RT1001's balance from a settings copy if given), login, the game scene.
         GameController Open(GameType type, decimal? balance = null)
         {
-            var settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json");
-            if (balance != null)
-                File.WriteAllText(prefs + ".json", File.ReadAllText(settings).Replace("\"Balance\": 5000", "\"Balance\": " + balance));
-            server = new GameServer.Server(balance != null ? prefs + ".json" : settings);
-            int port = GameServer.Server.FreePort();
-            server.Start(port);
-            Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
+            server = TestSession.StartServer(balance == null ? (Action<JObject>)null : json => json["Retailers"][0]["Balance"] = balance);
             Engine.Reset();
-            string code = Static_ServiceVariable.AccessCode;
-            var r = Retailer_Data = Call<RetailerLogin_Response>(Static_ServiceVariable.ServiceURL_RetailerLogin, new RetailerLogin_Request { AccessCode = code, Code = "RT1001", Password = "1234" });
-            Session = new Common_Request { AccessCode = code, AuthToken = r.AuthToken, RetailerID = r.ID, GameTypeID = (int)type };
-            CommonSettings = Call<Sett_CommonKeyVal_Response>(Static_ServiceVariable.ServiceURL_SettKeyValList, Session).datalist;
-            SelectedGameType = type;
-            SelectedChip = DefaultChip = 10;
-            Draw_Data = new GetGameDetails_Response();
-            AdvanceSelectedCount = 0;
-            LockUserInput = false;
-            SceneManager.Register("Game", () => GameScene.Build(type));
-            SceneManager.LoadScene("Game");
-            Assert.True(Host.Until(() => Draw_Data.GameID != 0));
-            Engine.Frame(Host.FrameSeconds);
-            return UnityEngine.Object.FindObjectOfType<GameController>();
+            TestSession.Login("RT1001", "1234", type);
+            return TestSession.OpenGame(type, 10);
         }
 
         static Common_Request Session { get => Static_RuntimeVariable.Common_Request; set => Static_RuntimeVariable.Common_Request = value; }
@@ -84,7 +57,7 @@ namespace Tests
         static string Popup(GameController gc) => gc._PopupMessageBox.txtMessage.text;
         static bool PanelOpen => Resources.FindObjectsOfTypeAll<AdvanceController>().Single().gameObject.activeSelf;
         static List<RetailerTicketList_Response.RetailerTicketList> Tickets() =>
-            Call<RetailerTicketList_Response>(Static_ServiceVariable.ServiceURL_TicketList, Session).datalist.OrderBy(t => t.GameID).ToList();
+            TestSession.Call<RetailerTicketList_Response>(Static_ServiceVariable.ServiceURL_TicketList, Session).datalist.OrderBy(t => t.GameID).ToList();
 
         // Opens the advance panel and ticks the first `count` coming draws; returns their ids.
         static int[] SelectAdvance(int count)

@@ -33,7 +33,6 @@ namespace Tests
         {
             server?.Stop();
             File.Delete(prefs);
-            File.Delete(prefs + ".settings.json");
         }
 
         static string Scene => SceneManager.GetActiveScene().name;
@@ -52,14 +51,11 @@ namespace Tests
             foreach (var c in commands) { Host.Run(c); Engine.Frame(Host.FrameSeconds); }
         }
 
-        // Logs in (settings: a settings file for the server), sets the game last played, then opens
-        // the lobby until the server's list is applied or another scene opens.
-        void Open(string code, string password, GameType current = GameType.LCAbc, string settings = null)
+        // Logs in (settings: changes to the server's settings), sets the game last played, then
+        // opens the lobby until the server's list is applied or another scene opens.
+        void Open(string code, string password, GameType current = GameType.LCAbc, Action<JObject> settings = null)
         {
-            int port = GameServer.Server.FreePort();
-            server = new GameServer.Server(settings ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
-            server.Start(port);
-            Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
+            server = TestSession.StartServer(settings);
             Engine.Reset();
             Scenes.RegisterAll();
             Run("load " + SceneName_Login);
@@ -96,10 +92,7 @@ namespace Tests
         [Fact]
         public void Open_with_an_empty_list_logs_out()
         {
-            var json = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json")));
-            json["Retailers"][0]["Games"] = new JArray();
-            File.WriteAllText(prefs + ".settings.json", json.ToString());
-            Open("RT1001", "1234", settings: prefs + ".settings.json");
+            Open("RT1001", "1234", settings: json => json["Retailers"][0]["Games"] = new JArray());
             Assert.True(Host.Until(() => Scene == SceneName_Login));
             Assert.Null(Static_RuntimeVariable.Retailer_Data);
         }

@@ -31,28 +31,16 @@ namespace Tests
         {
             server?.Stop();
             File.Delete(prefs);
-            File.Delete(prefs + ".settings.json");
         }
 
         // Starts the server (serverVersion: a settings copy with that version), then the login scene
         // until its version check has answered.
         void Start(int serverVersion = 0, bool serverUp = true)
         {
-            int port = GameServer.Server.FreePort();
             if (serverUp)
-            {
-                // The settings file the server stand-in's project copies beside the tests.
-                var settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json");
-                if (serverVersion > 0)
-                {
-                    var json = JObject.Parse(File.ReadAllText(settings));
-                    json["ServerVersion"] = serverVersion;
-                    File.WriteAllText(settings = prefs + ".settings.json", json.ToString());
-                }
-                server = new GameServer.Server(settings);
-                server.Start(port);
-            }
-            Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
+                server = TestSession.StartServer(serverVersion > 0 ? json => json["ServerVersion"] = serverVersion : (Action<JObject>)null);
+            else
+                Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + GameServer.Server.FreePort() + "/";
             LoadLogin();
             Assert.True(Host.Until(() => Text("lblVersionInfo") != "" || GameObject.Find("ErrorMsgBox") != null));
         }

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using GameHost;
 using Models;
-using Newtonsoft.Json;
 using Static;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,7 +19,7 @@ namespace Tests
     public class TicketTests : IDisposable
     {
         readonly string prefs = Path.GetTempFileName();
-        readonly GameServer.Server server = new GameServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
+        readonly GameServer.Server server;
 
         public TicketTests()
         {
@@ -29,20 +27,9 @@ namespace Tests
             Application.platform = RuntimePlatform.LinuxPlayer;
             Engine.Reset();
             Scenes.RegisterAll();
-            int port = GameServer.Server.FreePort();
-            server.Start(port);
-            Static_ServiceVariable.BaseURL = "http://127.0.0.1:" + port + "/";
-            Retailer_Data = Call<RetailerLogin_Response>(Static_ServiceVariable.ServiceURL_RetailerLogin,
-                new RetailerLogin_Request { AccessCode = Static_ServiceVariable.AccessCode, Code = "RT1002", Password = "5678" });
-            Static_RuntimeVariable.Common_Request = new Common_Request { AccessCode = Static_ServiceVariable.AccessCode, AuthToken = Retailer_Data.AuthToken, RetailerID = Retailer_Data.ID, GameTypeID = (int)GameType.LC10 };
-            CommonSettings = Call<Sett_CommonKeyVal_Response>(Static_ServiceVariable.ServiceURL_SettKeyValList, Static_RuntimeVariable.Common_Request).datalist;
-            SelectedGameType = GameType.LC10;
-            SelectedChip = DefaultChip = 1;
-            Draw_Data = new GetGameDetails_Response();
-            Result_Data = new GetResult_Response();
-            RepeatCardData.Clear();
-            AdvanceSelectedCount = 0;
-            LockUserInput = EraseModeEnabled = false;
+            server = TestSession.StartServer();
+            TestSession.Login("RT1002", "5678", GameType.LC10);
+            TestSession.ResetBoard(GameType.LC10, 1);
         }
 
         public void Dispose()
@@ -51,14 +38,7 @@ namespace Tests
             File.Delete(prefs);
         }
 
-        static T Call<T>(string url, object body)
-        {
-            using (var web = new WebClient())
-            {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                return JsonConvert.DeserializeObject<T>(web.UploadString(url, JsonConvert.SerializeObject(body)));
-            }
-        }
+        static T Call<T>(string url, object body) => TestSession.Call<T>(url, body);
 
         // Posts "item=point ..." for the open LC10 draw; returns the ticket number.
         int Post(params string[] items)
