@@ -169,8 +169,6 @@ namespace UnityEngine
 
         public Transform parent { get => p; set => SetParent(value); }
         public Transform root => p == null ? this : p.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public void SetParent(Transform parent) => SetParent(parent, true);
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -190,7 +188,6 @@ namespace UnityEngine
                 if ((t = t.children.FirstOrDefault(c => c.name == s)) == null) return null;
             return t;
         }
-        public int GetSiblingIndex() => p != null ? p.children.IndexOf(this) : 0;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
@@ -218,8 +215,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.root == routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Inv { owner = this, name = methodName, at = Time.time + time, rate = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -229,8 +224,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
-        public bool IsInvoking() => Engine.invokes.Any(i => i.owner == this);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.name == methodName);
     }
 
     public class YieldInstruction { }
@@ -243,7 +236,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;
@@ -301,7 +293,6 @@ namespace UnityEngine
             Time.deltaTime = Time.time = 0; Time.frameCount = 0;
             Input.Clear();
             Application.QuitRequested = false;
-            Application.OpenedURLs.Clear();
             EventSystems.EventSystem.current = null;
         }
 
@@ -417,7 +408,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);

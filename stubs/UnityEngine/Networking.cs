@@ -80,7 +80,6 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public bool isDone { get; private set; }
         public bool isNetworkError => result == Result.ConnectionError || result == Result.DataProcessingError;
-        public bool isHttpError => result == Result.ProtocolError;
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
 

@@ -87,25 +87,20 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2
     }
 
-    // Host: Press(key) is seen by GetKeyDown/GetKey during the next Engine.Frame, by GetKeyUp in the one after.
+    // Host: Press(key) is seen by GetKeyDown during the next Engine.Frame.
     // Mouse buttons are KeyCode.Mouse0 (left), Mouse1 (right), Mouse2 (middle).
     public static class Input
     {
-        static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(),
-            held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         public static void Press(KeyCode key) => pending.Add(key);
         internal static void BeginFrame()
         {
-            up.Clear(); up.UnionWith(held); up.ExceptWith(pending);
             down.Clear(); down.UnionWith(pending);
-            held.Clear(); held.UnionWith(pending);
             pending.Clear();
         }
-        internal static void Clear() { pending.Clear(); down.Clear(); held.Clear(); up.Clear(); }
+        internal static void Clear() { pending.Clear(); down.Clear(); }
         public static bool anyKeyDown => down.Count > 0;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
     }
 
@@ -124,26 +119,7 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0";
         // Host: set by Quit(); the host ends its loop when it sees it.
         public static bool QuitRequested { get; set; }
-        public static event Action quitting;
-        public static void Quit()
-        {
-            QuitRequested = true;
-            quitting?.Invoke();
-        }
-        // Host: every URL passed to OpenURL, in order.
-        public static readonly List<string> OpenedURLs = new List<string>();
-        public static void OpenURL(string url) => OpenedURLs.Add(url);
-        // UNITY_PERSISTENT_DATA_PATH, else ~/.local/share/unity-standin.
-        public static string persistentDataPath
-        {
-            get
-            {
-                var p = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-                if (string.IsNullOrEmpty(p)) p = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "unity-standin");
-                Directory.CreateDirectory(p);
-                return p;
-            }
-        }
+        public static void Quit() => QuitRequested = true;
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
@@ -187,12 +163,12 @@ namespace UnityEngine
         }
     }
 
-    // Values live in a text file (one "type<TAB>key<TAB>value" per line): the path in UNITY_PLAYERPREFS
+    // Values live in a text file (one "key<TAB>value" per line): the path in UNITY_PLAYERPREFS
     // (a folder there means <folder>/playerprefs.txt), default ~/.config/unity-standin/playerprefs.txt.
     // Every change is written at once.
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> data;
+        static Dictionary<string, string> data;
         static string loadedFrom;
 
         static string FilePath
@@ -205,23 +181,19 @@ namespace UnityEngine
             }
         }
 
-        static Dictionary<string, object> Data
+        static Dictionary<string, string> Data
         {
             get
             {
                 var path = FilePath;
                 if (data != null && path == loadedFrom) return data;
-                data = new Dictionary<string, object>();
+                data = new Dictionary<string, string>();
                 loadedFrom = path;
                 if (File.Exists(path))
                     foreach (var line in File.ReadAllLines(path))
                     {
                         var parts = line.Split('\t');
-                        if (parts.Length != 3) continue;
-                        var key = Unescape(parts[1]);
-                        var value = Unescape(parts[2]);
-                        data[key] = parts[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture)
-                                  : parts[0] == "f" ? float.Parse(value, CultureInfo.InvariantCulture) : (object)value;
+                        if (parts.Length == 2) data[Unescape(parts[0])] = Unescape(parts[1]);
                     }
                 return data;
             }
@@ -240,24 +212,16 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        static void Set(string key, object value) { Data[key] = value; Save(); }
-        public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+        public static void SetString(string key, string value) { Data[key] = value ?? ""; Save(); }
+        public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save()
         {
             var path = FilePath;
             var dir = Path.GetDirectoryName(Path.GetFullPath(path));
             Directory.CreateDirectory(dir);
-            File.WriteAllLines(path, Data.Select(kv =>
-                (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Escape(kv.Key) + "\t" +
-                Escape(kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
+            File.WriteAllLines(path, Data.Select(kv => Escape(kv.Key) + "\t" + Escape(kv.Value)));
         }
     }
 
@@ -324,27 +288,16 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { }
     }
 
-    // No animation: parameters and the last played state are kept; triggers stay set until reset.
+    // No animation: parameters are kept; triggers stay set until reset.
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        [NonSerialized] string state;
-        public float speed { get; set; } = 1f;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => state = stateName;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
-    }
-
-    public struct AnimatorStateInfo
-    {
-        readonly string state;
-        internal AnimatorStateInfo(string state) { this.state = state; }
-        public bool IsName(string name) => state == name;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
