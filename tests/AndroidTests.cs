@@ -132,23 +132,37 @@ namespace Tests
 
         static Text Text(string name) => new GameObject(name).AddComponent<Text>();
 
-        [Fact]
-        public void Exception_in_a_scene_shows_the_Bug_dialog()
+        static ErrorMessageBox ErrorBox(Transform parent)
         {
             var box = new GameObject("ErrorMsgBox").AddComponent<ErrorMessageBox>();
+            box.transform.SetParent(parent, false);
             box.txtTitle = Text("ErrorTitle");
             box.txtMessage = Text("ErrorMessage");
             box.txtActionButton = Text("ErrorActionText");
             box.CloseButton = new GameObject("ErrorClose");
+            box.gameObject.SetActive(false);
+            return box;
+        }
+
+        [Fact]
+        public void Exception_in_a_scene_shows_the_Bug_dialog_of_the_scene_only()
+        {
+            // The closed window's dialog is found first.
+            var scene = new GameObject("Canvas").transform;
+            var closedWindow = new GameObject("ResultHistory");
+            closedWindow.transform.SetParent(scene, false);
+            var windowBox = ErrorBox(closedWindow.transform);
+            closedWindow.SetActive(false);
+            var box = ErrorBox(scene);
             var categories = new List<ErrorCategory>();
             box.OnAction.AddListener(categories.Add);
-            box.gameObject.SetActive(false);
             new GameObject("ExceptionManager").AddComponent<ExceptionManager>();
             Debug.LogWarning("not an exception");
             Assert.False(box.gameObject.activeSelf);
             new GameObject("Failing").AddComponent<Failing>();
             Engine.Frame(0.02f);
             Assert.True(box.gameObject.activeSelf);
+            Assert.False(windowBox.gameObject.activeSelf);
             Assert.Contains("boom", box.txtMessage.text);
             box.ButtonClick_Action();
             Assert.Equal(ErrorCategory.Bug, Assert.Single(categories));

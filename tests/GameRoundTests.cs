@@ -258,6 +258,68 @@ namespace Tests
             Assert.Equal("500", Text("txtTotalPlaced"));
         }
 
+        static void Keys(params string[] keys)
+        {
+            foreach (var key in keys) { Host.Run("key " + key); Engine.Frame(Host.FrameSeconds); }
+        }
+
+        [Fact]
+        public void Keys_place_the_chip_under_the_board_cursor_post_repeat_double_clear_and_go_back()
+        {
+            Login();
+            var gc = Open(GameType.LCAbc, 11);
+            // The cursor starts on A0: Right reaches A1, Down B1 (chance 2); Return places the chip.
+            Keys("RightArrow", "Return", "DownArrow", "Return", "Return");
+            Assert.Equal("A1=11 B1=22", string.Join(" ", gc._CardList.Where(c => c.Quantity > 0).Select(c => c.Item + "=" + c.Quantity)));
+            LockUserInput = true;
+            Keys("F5");
+            LockUserInput = false;
+            Assert.Equal("33", Text("txtTotalPlaced"));
+
+            // Erase mode ends with the post.
+            Click("EraseButton");
+            Keys("F6");
+            Assert.True(Host.Until(() => Popup(gc).StartsWith(Message_TicketPostSucceded)));
+            Assert.False(EraseModeEnabled);
+            Assert.False(gc._EraseButton.IsChecked);
+            Assert.Equal("0", Text("txtTotalPlaced"));
+            Keys("R");
+            Assert.Equal("33", Text("txtTotalPlaced"));
+            Keys("D");
+            Assert.Equal("66", Text("txtTotalPlaced"));
+            Keys("F5");
+            Assert.Equal(Message_BoardCleared, Popup(gc));
+            Assert.Equal("0", Text("txtTotalPlaced"));
+
+            SceneManager.Register(SceneName_GameSelection, () => { });
+            Keys("Escape");
+            Engine.Frame(Host.FrameSeconds);
+            Assert.Equal(SceneName_GameSelection, SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void Tab_turns_the_board_page_and_the_cursor_follows_it()
+        {
+            Login();
+            var gc = Open(GameType.Triple_Chance, 10);
+            Keys("RightArrow", "Tab", "Return");
+            Assert.Equal(1, gc.tabControl.selectedIndex);
+            Assert.Equal(10, Card(gc, "101", 3).Quantity);
+            Keys("Tab", "Tab", "Tab", "Tab", "Tab", "Tab", "Tab", "Tab", "Tab");
+            Assert.Equal(0, gc.tabControl.selectedIndex);
+        }
+
+        [Fact]
+        public void Slot_reels_preview_the_spun_result_with_its_draw_time()
+        {
+            Login();
+            var gc = Open(GameType.Card_12Twist);
+            Result_Data = new GetResult_Response { Result = "QS", JackpotMultiply = "N", Balance = (double)Retailer_Data.Balance };
+            gc.Event_OnTimer_StartSpin();
+            Assert.True(Run(() => Text("txtLastResult") == "QS", 15));
+            Assert.Equal(Draw_Data.DrawTime.ToString("hh:mm tt"), Text("txtLastDrawTime"));
+        }
+
         public class Recorder : GameEventHandler
         {
             public readonly List<string> Events = new List<string>();

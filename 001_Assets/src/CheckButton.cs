@@ -3,8 +3,8 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// On/off button (the board's erase mode): a left click flips IsChecked, shows CheckMark while it
-/// is on and then raises onClick.
+/// On/off button (the board's erase mode): a left click flips IsChecked; CheckMark shows while it
+/// is on, and each change of IsChecked, by a click or by the code, raises onClick.
 /// </summary>
 public class CheckButton : MonoBehaviour, IPointerClickHandler
 {
@@ -17,9 +17,12 @@ public class CheckButton : MonoBehaviour, IPointerClickHandler
         get { return isChecked; }
         set
         {
+            bool changed = isChecked != value;
             isChecked = value;
             if (CheckMark != null)
                 CheckMark.SetActive(value);
+            if (changed)
+                onClick.Invoke();
         }
     }
 
@@ -28,6 +31,5 @@ public class CheckButton : MonoBehaviour, IPointerClickHandler
         if (Static.Static_RuntimeVariable.LockUserInput || eventData.button != PointerEventData.InputButton.Left)
             return;
         IsChecked = !IsChecked;
-        onClick.Invoke();
     }
 }

@@ -47,8 +47,18 @@ public class TicketDetails : MonoBehaviour
         txtBalance.text = Static_RuntimeVariable.Retailer_Data.Balance.ToString("0.####");
     }
 
+    // The ticket whose details are open: Key_CancelTicket cancels it.
+    int detailsTicketID;
+
+    void Update()
+    {
+        if (Input.anyKeyDown && Input.GetKeyDown(Static_Keyboard.Key_CancelTicket) && DetailsWindow.activeSelf)
+            ButtonClick_CancelTicket(detailsTicketID);
+    }
+
     public void ButtonClick_DetailsTicket(int ticketID)
     {
+        detailsTicketID = ticketID;
         // Shown before the answer comes, so that the item grid has started when it is bound.
         DetailsWindow.SetActive(true);
         StartCoroutine(ServiceCall.Send<RetailerTicketDetails_Response>(string.Format(Static_ServiceVariable.ServiceURL_TicketDetails, ticketID), false, _ErrorDialog, response =>

@@ -54,6 +54,11 @@ public class gameSelection : MonoBehaviour
             _ErrorDialog.ShowError(Static_FixedVariable.Error_Code_NetworkIssue,
                 Static_FixedVariable.Error_Code_NetworkIssue, ErrorSeverity.Warning, "Reload", ErrorCategory.Ethernet, false);
         }
+        else
+        {
+            RetailerText.text = Static_RuntimeVariable.Retailer_Data.Code;
+            RetailerBalance.text = Static_RuntimeVariable.Retailer_Data.Balance.ToString();
+        }
     }
 
     //Called when user selected the game

@@ -93,6 +93,21 @@ namespace Tests
         }
 
         [Fact]
+        public void Advance_draws_ticked_in_a_scene_left_are_not_counted_in_the_next()
+        {
+            var left = Open(GameType.LCAbc);
+            SelectAdvance(2);
+            SceneManager.LoadScene("Game");
+            GameController gc = null;
+            Assert.True(Host.Until(() => (gc = UnityEngine.Object.FindObjectOfType<GameController>()) != left && gc != null && Popup(gc) == Message_PlaceYourBetPlz));
+            Click("Card_A3");
+            Assert.Equal("10", Text("txtTotalPlaced"));
+            Click("BetButton");
+            Assert.True(Host.Until(() => Popup(gc).StartsWith(Message_TicketPostSucceded)));
+            Assert.Equal(Draw_Data.GameID, Assert.Single(Tickets()).GameID);
+        }
+
+        [Fact]
         public void Advance_with_too_little_balance_for_all_draws_posts_nothing_and_clear_resets()
         {
             var gc = Open(GameType.LCAbc, 25);

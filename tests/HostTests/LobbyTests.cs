@@ -78,6 +78,7 @@ namespace Tests
             Open("RT1003", "0000", GameType.Andar_Bahar);
             Assert.Equal(new[] { "Spin_to_Win", "Andar_Bahar" }, Shown());
             Assert.Equal("Spin_to_Win", Focused());
+            Assert.Equal("RT1003 1000", GameObject.Find("RetailerText").GetComponent<UnityEngine.UI.Text>().text + " " + GameObject.Find("RetailerBalance").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]

@@ -136,6 +136,21 @@ namespace Tests
         }
 
         [Fact]
+        public void Cancel_key_cancels_the_ticket_whose_details_are_open()
+        {
+            int ticket = Post("3=2");
+            Load(SceneName_TicketDetails, () => Text("TicketRow 0/TicketID") != null);
+            var popup = UnityEngine.Object.FindObjectOfType<TicketDetails>()._PopupMessageBox.txtMessage;
+            Run("key F1");
+            Host.Until(() => false, 1);
+            Assert.Equal(98m, Retailer_Data.Balance);
+            Run("click TicketRow 0/DetailsBtn", "key F1");
+            Assert.True(Host.Until(() => popup.text != ""));
+            Assert.Equal(Message_TicketCancelled + "2", popup.text);
+            Assert.Equal(100m, Retailer_Data.Balance);
+        }
+
+        [Fact]
         public void Claim_by_number_from_the_game_scene()
         {
             int winner = Post("3=2");

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -80,6 +81,8 @@ namespace Assets.scripts.Games
             // closes.
             if (BetButton != null && Retailer_Data != null)
                 BetButton.gameObject.SetActive(!Retailer_Data.AutoBet);
+            // Advance draws are counted from this scene's selection, empty until one is ticked.
+            AdvanceSelectedCount = 0;
             // get the first active draw details
             StartCoroutine(GetDrawtimeDetails(true));
             //Display Flash Message
@@ -122,6 +125,66 @@ namespace Assets.scripts.Games
             }
             // The screen is kept on so the countdown and results stay visible.
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        }
+
+        private void Update()
+        {
+            if (Input.anyKeyDown && !LockUserInput)
+                KeyboardFunction();
+        }
+
+        /// <summary>
+        /// The shortcut keys of Static_Keyboard run the handler of the same name; the arrows move
+        /// the board cursor and Return places the selected chip on the card under it.
+        /// </summary>
+        private void KeyboardFunction()
+        {
+            if (Input.GetKeyDown(Static_Keyboard.Key_Bet)) ButtonClick_Bet();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Clear)) ButtonClick_Clear();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Repeat)) ButtonClick_Repeat();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Double)) ButtonClick_Double();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Claim)) ToolsBtnClick_Claim();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Ticket)) ToolsBtnClick_Ticket();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Log)) ToolsBtnClick_Log();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Close)) Event_BackToSelectionScene();
+            if (Input.GetKeyDown(Static_Keyboard.Key_Barcode)) _txtTicketNo.Select();
+            if (Input.GetKeyDown(Static_Keyboard.Key_BoardChange) && tabControl != null)
+            {
+                tabControl.ButtonMouseClick((tabControl.selectedIndex + 1) % tabControl.TabPages.Length);
+                if (cursorPosition != null) MoveCursor(KeyCode.None);
+            }
+            foreach (var arrow in new[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.DownArrow })
+                if (Input.GetKeyDown(arrow)) MoveCursor(arrow);
+            if (Input.GetKeyDown(KeyCode.Return) && cursorCard != null)
+            {
+                var click = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerEnter = cursorCard.gameObject };
+                cursorCard.OnPointerDown(click);
+                cursorCard.OnPointerUp(click);
+            }
+        }
+
+        private Tuple<int, int> cursorPosition;
+        private PlayCards cursorCard;
+
+        /// <summary>
+        /// Steps the cursor on the grid of the game and the selected tab's board; it starts at the
+        /// grid's first cell that is not blank. The card named by the cell's "item/chance" label
+        /// shows focus as under the pointer.
+        /// </summary>
+        private void MoveCursor(KeyCode key)
+        {
+            var board = tabControl != null ? Static_Keyboard.BoardType.TripleBoard_0 + tabControl.selectedIndex : Static_Keyboard.BoardType.SingleBoard;
+            if (cursorPosition == null)
+            {
+                cursorPosition = Tuple.Create(0, 0);
+                if (Static_Keyboard.MovementGridItem(SelectedGameType, board, cursorPosition) == "blank")
+                    cursorPosition = Static_Keyboard.GetNextPosition(KeyCode.RightArrow, cursorPosition, board, SelectedGameType);
+            }
+            cursorPosition = Static_Keyboard.GetNextPosition(key, cursorPosition, board, SelectedGameType);
+            var label = Static_Keyboard.MovementGridItem(SelectedGameType, board, cursorPosition).Split('/');
+            cursorCard?.OnPointerExit(null);
+            cursorCard = label.Length == 2 ? _CardList.FirstOrDefault(x => x.Item == label[0] && x.ChanceType.ToString() == label[1]) : null;
+            cursorCard?.OnPointerEnter(null);
         }
         #endregion
         #region - Board Events
@@ -753,6 +816,7 @@ namespace Assets.scripts.Games
             //--
             if (_ResultWheel != null && Draw_Data.OldResultList.Count > 0)
             {
+                _ResultWheel.Drawtime = Draw_Data.OldResultList[0].DrawTime;
                 // Roulette wheels only take the last result on the first load. On later refreshes
                 // they keep the position the spin animation left them in.
                 if (SelectedGameType == GameType.Amerikan_Roulette || SelectedGameType == GameType.European_Roulette || SelectedGameType == GameType.Mini_Roulette || SelectedGameType == GameType.RouletteSpin)

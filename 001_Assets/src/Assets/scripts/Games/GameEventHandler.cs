@@ -41,7 +41,7 @@ namespace Assets.scripts.Games
             if (Static.Static_RuntimeVariable.LockUserInput)
                 return;
 
-            SceneManager.LoadScene(Static.Static_FixedVariable.SceneName_Login);
+            SceneManager.LoadScene(Static.Static_FixedVariable.SceneName_GameSelection);
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 namespace Assets.scripts.Utility {
@@ -18,10 +19,11 @@ namespace Assets.scripts.Utility {
         /// </summary>
         void HandleException(string logString, string stackTrace, LogType type)
         {
-            // An exception shows the scene's (hidden) error dialog as a bug.
+            // An exception shows the scene's own (hidden) error dialog as a bug: not one that sits
+            // in a window that is closed, such as the result history's.
             if (type != LogType.Exception) return;
-            foreach (var box in Resources.FindObjectsOfTypeAll<ErrorMessageBox>())
-                box.ShowError("Error", logString, ErrorSeverity.Danger, "OK", ErrorCategory.Bug);
+            Resources.FindObjectsOfTypeAll<ErrorMessageBox>().FirstOrDefault(b => b.transform.parent == null || b.transform.parent.gameObject.activeInHierarchy)
+                ?.ShowError("Error", logString, ErrorSeverity.Danger, "OK", ErrorCategory.Bug);
         }
     }
 }

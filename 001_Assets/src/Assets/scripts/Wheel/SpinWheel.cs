@@ -140,13 +140,14 @@ namespace Assets.scripts.Wheel
         }
 
         /// <summary>
-        /// Takes the result and multiplier from the shared runtime data and starts the animation.
+        /// Takes the result, multiplier and draw time from the shared runtime data and starts the animation.
         /// With a null or empty result it reports an error through the listener and does not spin.
         /// </summary>
         public void StartSpin()
         {
             Result = Static_RuntimeVariable.Result_Data.Result;
             Multiply = Static_RuntimeVariable.Result_Data.JackpotMultiply;
+            Drawtime = Static_RuntimeVariable.Draw_Data.DrawTime;
 
             if (string.IsNullOrEmpty(Result))
             {
