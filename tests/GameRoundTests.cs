@@ -357,30 +357,34 @@ namespace Tests
         }
 
         [Fact]
-        public void Horse_race_keeps_the_first_horse_over_the_line()
+        public void Horse_race_from_its_scene_captures_the_first_horse_over_the_line_and_pays()
         {
             Login();
-            var gc = Open(GameType.LCHorse);
+            TestSession.ResetBoard(GameType.Unknown, 10);
+            Scenes.RegisterAll();
+            SceneManager.LoadScene(SceneNameByGameTypeID((int)GameType.LCHorse));
+            Assert.True(Host.Until(() => Draw_Data.GameID != 0));
+            var gc = UnityEngine.Object.FindObjectOfType<GameController>();
+            Click("Card_5");
+            Click("Card_3");
+            server.ForceResult((int)GameType.LCHorse, "5");
+            Click("BetButton");
+            Assert.True(Host.Until(() => Popup(gc).StartsWith(Message_TicketPostSucceded)));
+
+            // The line catches the winner as it reaches it, ahead of the others, and keeps it.
             var race = Resources.FindObjectsOfTypeAll<HorseRace>().Single();
-            Assert.False(race.gameObject.activeSelf);
-            Result_Data = new GetResult_Response { Result = "5", Balance = (double)Retailer_Data.Balance };
-            gc.Event_OnTimer_StartSpin();
-            Assert.True(race.gameObject.activeSelf);
             var line = race.FinishLine;
             var preview = UI.Get<Image>(line, "previewImage");
-            Host.Frames(2.5f);
-            Assert.True(line.GetComponent<BoxCollider2D>().enabled);
-            Horses Horse(string item) => race.HorseList.Single(h => h.Item == item);
-            line.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Horse("5").gameObject });
-            Engine.Frame(0.02f);
-            var first = preview.sprite;
-            Assert.NotNull(first);
+            Assert.True(Run(() => preview.sprite != null));
+            Assert.Equal("5", race.HorseList.OrderBy(h => h.transform.localPosition.x).Last().Item);
             Assert.True(GameObject.Find("FinishPreview") != null);
-            line.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Horse("3").gameObject });
-            Engine.Frame(0.02f);
+            var first = preview.sprite;
+            Assert.True(Run(() => race.HorseList.All(h => h.transform.localPosition.x == race.FinishX), 5));
             Assert.Same(first, preview.sprite);
-            Host.Frames(3f);
-            Assert.Equal(1000f, Horse("5").transform.localPosition.x);
+
+            // 10 on 5 at 11 per point: 5000 - 20 + 110.
+            Assert.True(Run(() => Retailer_Data.Balance == 5090m, 5));
+            Assert.Equal("Balance | 5090", Text("txtBalance"));
             Assert.Equal("5", Text("txtBallResult"));
             line.ResetPreview();
             Assert.Null(GameObject.Find("FinishPreview"));

@@ -67,6 +67,7 @@ namespace Tests
         {
             Assert.Equal(GameType.Triple_Chance, Static_FixedVariable.GameTypeByGameTypeID(3));
             Assert.Equal(Static_FixedVariable.SceneName_GM_Abc, Static_FixedVariable.SceneNameByGameTypeID(42));
+            Assert.Equal(Static_FixedVariable.SceneName_GM_LCHorse, Static_FixedVariable.SceneNameByGameTypeID(18));
             Assert.Equal(GameType.Unknown, Static_FixedVariable.GameTypeByGameTypeID(999));
             Assert.Equal(Static_FixedVariable.SceneName_Login, Static_FixedVariable.SceneNameByGameTypeID(999));
         }

@@ -1,12 +1,4 @@
 /// <summary>
-/// Flash message of a game scene: its text (set in the scene) shows when the window is enabled,
-/// and the window hides itself after ShowSeconds.
+/// Flash message window of a game scene; the game only looks for one.
 /// </summary>
-public class FlashMsgBox : popupScript
-{
-    void OnEnable()
-    {
-        CancelInvoke("HidePopup");
-        Invoke("HidePopup", ShowSeconds);
-    }
-}
+public class FlashMsgBox : popupScript { }

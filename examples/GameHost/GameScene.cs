@@ -281,10 +281,13 @@ namespace GameHost
                 var horse = Add<Horses>(race.transform, "Horse_" + item);
                 horse.Item = item;
                 horse.HorseAnimator = horse.gameObject.AddComponent<Animator>();
+                horse.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 50);
                 return horse;
             }).ToArray();
+            // The line stands at FinishX; the first horse to touch it is captured.
             var line = Obj(race.transform, "FinishLine");
-            line.AddComponent<BoxCollider2D>();
+            line.transform.localPosition = new Vector3(race.FinishX, 0, 0);
+            line.AddComponent<BoxCollider2D>().size = new Vector2(10, 1000);
             var window = Image(line.transform, "FinishPreview");
             var capture = line.AddComponent<HorseFinishCapture>();
             Set(capture, "previewWindow", window);

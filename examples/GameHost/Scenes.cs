@@ -32,19 +32,18 @@ namespace GameHost
             // Scenes with no script in the code load empty.
             foreach (var name in new[] { Static_FixedVariable.SceneName_Settings, Static_FixedVariable.SceneName_Updater, Static_FixedVariable.scene_Password })
                 SceneManager.Register(name, () => { });
-            foreach (var type in LobbyGames)
+            // The lobby's games and the two it does not list (horse race, manual spin); each selects
+            // its game as the lobby does.
+            foreach (var type in LobbyGames.Append(GameType.LCHorse).Append(GameType.LCard))
             {
                 var t = type;
-                SceneManager.Register(Static_FixedVariable.SceneNameByGameTypeID((int)t), () => GameScene.Build(t));
+                SceneManager.Register(Static_FixedVariable.SceneNameByGameTypeID((int)t), () =>
+                {
+                    Static_RuntimeVariable.SelectedGameType = t;
+                    Static_RuntimeVariable.Common_Request.GameTypeID = (int)t;
+                    GameScene.Build(t);
+                });
             }
-            // The manual-spin game: the code has no scene name or lobby entry for it, so the host
-            // names it and selects the game as the lobby does for the others.
-            SceneManager.Register("GM_LCard", () =>
-            {
-                Static_RuntimeVariable.SelectedGameType = GameType.LCard;
-                Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.LCard;
-                GameScene.Build(GameType.LCard);
-            });
         }
 
         static Transform Canvas() => UI.Obj(null, "Canvas").transform;

@@ -15,7 +15,7 @@ namespace UnityEngine
     // Calls go by reflection (name matched ignoring case) to the registered stand-in type: instance members
     // on the object made by the constructor, static ones on the type. Stand-in objects passed in are
     // unwrapped; returned ones are wrapped when the caller asks for AndroidJavaObject(s).
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         static readonly Dictionary<string, Type> classes = new Dictionary<string, Type>();
         internal object target;
@@ -58,11 +58,8 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Member(methodName, BindingFlags.InvokeMethod, args, false);
         public T Call<T>(string methodName, params object[] args) => As<T>(Member(methodName, BindingFlags.InvokeMethod, args, false));
-        public void CallStatic(string methodName, params object[] args) => Member(methodName, BindingFlags.InvokeMethod, args, true);
         public T CallStatic<T>(string methodName, params object[] args) => As<T>(Member(methodName, BindingFlags.InvokeMethod, args, true));
-        public T Get<T>(string fieldName) => As<T>(Member(fieldName, BindingFlags.GetField | BindingFlags.GetProperty, null, false));
         public T GetStatic<T>(string fieldName) => As<T>(Member(fieldName, BindingFlags.GetField | BindingFlags.GetProperty, null, true));
-        public void Dispose() { }
     }
 
     // Static members of a registered stand-in type.
@@ -74,8 +71,7 @@ namespace UnityEngine
     // The C# side of a Java interface; the Java stand-in calls back with proxy.Invoke(methodName, args).
     public class AndroidJavaProxy
     {
-        public readonly string javaInterfaceName;
-        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
 
         public virtual object Invoke(string methodName, object[] args)
         {

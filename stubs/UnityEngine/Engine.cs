@@ -35,7 +35,6 @@ namespace UnityEngine
             if (g != null) g.transform.root.gameObject.keep = true;
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays);
         public static T FindObjectOfType<T>() where T : Object => Engine.All<T>(false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.All<T>(false).ToArray();
@@ -74,7 +73,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
             Engine.InitSerialized(c);
@@ -98,13 +97,6 @@ namespace UnityEngine
             if (!includeInactive && !g.activeInHierarchy) return;
             r.AddRange(g.components.OfType<T>());
             foreach (var t in g.transform.children.ToArray()) Collect(t.gameObject, includeInactive, r);
-        }
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (var t = transform; t != null; t = t.p)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (var c in t.gameObject.components) if (c is T found) return found;
-            return default;
         }
 
         // Calls a method by name on every MonoBehaviour of this object (used by hosts for OnMouseDown etc.).
@@ -138,16 +130,12 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform p;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -167,9 +155,8 @@ namespace UnityEngine
         static Vector3 Wrap(Vector3 v) => new Vector3(Mathf.Repeat(v.x, 360), Mathf.Repeat(v.y, 360), Mathf.Repeat(v.z, 360));
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => euler += new Vector3(xAngle, yAngle, zAngle);
 
-        public Transform parent { get => p; set => SetParent(value); }
+        public Transform parent => p;
         public Transform root => p == null ? this : p.root;
-        public void SetParent(Transform parent) => SetParent(parent, true);
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(parent, p)) return;
@@ -188,7 +175,6 @@ namespace UnityEngine
                 if ((t = t.children.FirstOrDefault(c => c.name == s)) == null) return null;
             return t;
         }
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform
@@ -222,7 +208,6 @@ namespace UnityEngine
             if (repeatRate <= 0) { Debug.LogError("Invoke repeat rate has to be larger than 0"); return; }
             Engine.invokes.Add(new Engine.Inv { owner = this, name = methodName, at = Time.time + time, rate = repeatRate });
         }
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
     }
 
@@ -245,8 +230,8 @@ namespace UnityEngine
 
     /// <summary>
     /// What Unity's player loop does, for a host: call Frame(deltaTime) once per frame.
-    /// Order: pending scene load, Time, Input, Start, Update, Invoke, coroutines, end-of-frame
-    /// coroutines, destroys, scene load requested this frame.
+    /// Order: pending scene load, Time, Input, Start, collisions, Update, Invoke, coroutines,
+    /// end-of-frame coroutines, destroys, scene load requested this frame.
     /// </summary>
     public static class Engine
     {
@@ -272,6 +257,7 @@ namespace UnityEngine
             Time.frameCount++;
             Input.BeginFrame();
             RunStarts();
+            RunCollisions();
             foreach (var b in behaviours.ToArray())
                 if (b.started && b.enabledCalled && !b.destroyed) Send(b, UpdateMsg);
             RunInvokes();
@@ -383,6 +369,21 @@ namespace UnityEngine
                     Send(c, StartMsg);
                 }
             }
+        }
+
+        // An enabled BoxCollider2D that starts to overlap another enabled one sends its object
+        // OnCollisionEnter2D with the other's object.
+        static void RunCollisions()
+        {
+            var boxes = All<BoxCollider2D>(false).ToList();
+            foreach (var a in boxes)
+                foreach (var b in boxes)
+                {
+                    var d = a.transform.position - b.transform.position;
+                    bool touch = a != b && a.enabled && b.enabled && Math.Abs(d.x) * 2 < a.size.x + b.size.x && Math.Abs(d.y) * 2 < a.size.y + b.size.y;
+                    if (!touch) a.touching.Remove(b);
+                    else if (a.touching.Add(b)) a.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+                }
         }
 
         static void RunInvokes()

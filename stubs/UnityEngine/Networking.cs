@@ -18,10 +18,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UploadHandler : IDisposable
     {
@@ -44,11 +41,10 @@ namespace UnityEngine.Networking
 
     public class DownloadHandlerBuffer : DownloadHandler { }
 
-    // Kept on the request but not consulted.
-    public class CertificateHandler : IDisposable
+    // Only subclassed; never consulted.
+    public class CertificateHandler
     {
         protected virtual bool ValidateCertificate(byte[] certificateData) => false;
-        public void Dispose() { }
     }
 
     public class UnityWebRequest : IDisposable
@@ -74,7 +70,6 @@ namespace UnityEngine.Networking
         public int timeout { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public CertificateHandler certificateHandler { get; set; }
         public Result result { get; private set; }
         public string error { get; private set; }
         public long responseCode { get; private set; }
@@ -86,7 +81,7 @@ namespace UnityEngine.Networking
         // Sends at once (a GET may carry a body); the returned operation is done when the reply is in.
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             var msg = new HttpRequestMessage(new HttpMethod(method), url);
             if (uploadHandler?.data != null)
             {
@@ -139,7 +134,6 @@ namespace UnityEngine.Networking
             if (!isDone && cancel != null) { aborted = true; cancel.Cancel(); }
             uploadHandler?.Dispose();
             downloadHandler?.Dispose();
-            certificateHandler?.Dispose();
         }
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -116,7 +115,6 @@ namespace UnityEngine
     {
         // Host/tests may set it; LinuxPlayer unless told otherwise.
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static string version { get; set; } = "1.0";
         // Host: set by Quit(); the host ends its loop when it sees it.
         public static bool QuitRequested { get; set; }
         public static void Quit() => QuitRequested = true;
@@ -242,7 +240,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
         public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
     }
@@ -297,7 +295,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
@@ -314,10 +311,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
-            new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite();
     }
 
     // Screen space is world space here.
@@ -328,7 +322,12 @@ namespace UnityEngine
     }
 
     public class Collider2D : Behaviour { }
-    public class BoxCollider2D : Collider2D { }
+    // A box of size around the object's position; Engine.Frame tells of a new overlap.
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; }
+        [NonSerialized] internal readonly HashSet<BoxCollider2D> touching = new HashSet<BoxCollider2D>();
+    }
     public class Collision2D
     {
         public GameObject gameObject { get; set; }

@@ -121,19 +121,13 @@ namespace UnityEngine.UI
         }
     }
 
-    // Setting text invokes onValueChanged when it changes; the host invokes onEndEdit when typing ends.
+    // The host invokes onEndEdit when typing ends.
     public class InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
-        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         string current = "";
-        public string text
-        {
-            get => current;
-            set { value = value ?? ""; if (current == value) return; current = value; onValueChanged.Invoke(value); }
-        }
+        public string text { get => current; set => current = value ?? ""; }
         public bool isFocused => EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject;
     }
 

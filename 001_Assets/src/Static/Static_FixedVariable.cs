@@ -30,6 +30,8 @@ namespace Static
         public const string SceneName_GM_LC10 = "GM_LC10";
         public const string SceneName_GM_LC12 = "GM_LC12";
         public const string SceneName_GM_Abc = "GM_Abc";
+        public const string SceneName_GM_LCHorse = "GM_LCHorse";
+        public const string SceneName_GM_LCard = "GM_LCard";
         #endregion
 
         #region Stored keys
@@ -81,7 +83,7 @@ namespace Static
         }
 
         /// <summary>
-        /// The scene of a game the lobby offers; any other id leads back to the login scene.
+        /// The scene of a game that has one; any other id leads back to the login scene.
         /// </summary>
         public static string SceneNameByGameTypeID(int id)
         {
@@ -95,6 +97,8 @@ namespace Static
                 case GameType.LC10: return SceneName_GM_LC10;
                 case GameType.LC12: return SceneName_GM_LC12;
                 case GameType.LCAbc: return SceneName_GM_Abc;
+                case GameType.LCHorse: return SceneName_GM_LCHorse;
+                case GameType.LCard: return SceneName_GM_LCard;
                 default: return SceneName_Login;
             }
         }
