@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Date field of the result history: starts on today; SelectedDate is the date typed
-/// (yyyy-MM-dd), or today when the text is not a date.
+/// Date field of the result history and the sale report: starts on today; SelectedDate is the
+/// date typed (yyyy-MM-dd), or today when the text is not a date.
 /// </summary>
 public class DateSelector : MonoBehaviour
 {

@@ -1,3 +1,4 @@
+using System;
 using Assets.scripts.Print;
 using Assets.scripts.Utility;
 using Models;
@@ -9,7 +10,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Script of the ticket-details scene: lists the retailer's tickets (the grid's row buttons call
 /// back with the ticket id), shows a ticket's items, claims, cancels (before its draw) and
-/// reprints a ticket marked duplicate, and goes back to the game scene it came from.
+/// reprints a ticket marked duplicate, shows and prints the retailer's sale report over the days
+/// chosen on the report page, and goes back to the game scene it came from.
 /// </summary>
 public class TicketDetails : MonoBehaviour
 {
@@ -19,6 +21,11 @@ public class TicketDetails : MonoBehaviour
     [SerializeField] public Text txtBalance;
     [SerializeField] public popupScript _PopupMessageBox;
     [SerializeField] public ErrorMessageBox _ErrorDialog;
+    // The report page: the first and last day, a row a day and the totals.
+    [SerializeField] public DateSelector ReportFrom;
+    [SerializeField] public DateSelector ReportTo;
+    [SerializeField] public RetailerSaleReportGridAdapter ReportGrid;
+    [SerializeField] public Text txtReportTotal;
 
     PrintHandler printController;
 
@@ -119,6 +126,37 @@ public class TicketDetails : MonoBehaviour
                 : gameType == GameType.LC220 ? Static_Function.GetItemForLC220(x.Item, true)
                 : gameType == GameType.Andar_Bahar ? Static_Function.GetBoardNameByChance(x.ChanceID) + x.Item : x.Item);
             printController.PrintTicket(r.GameName, r.GameID, r.DrawTime, r.TicketTime, r.SalePoint, details, r.TicketID.ToString(), true, gameType != GameType.LCHorse && gameType != GameType.LC220, gameType);
+        }));
+    }
+
+    public void ButtonClick_ShowReport()
+    {
+        LoadReport((r, from, to) =>
+        {
+            ReportGrid.BindDataToGrid(r.datalist);
+            txtReportTotal.text = "Sale: " + r.Total.SalePoint + "  Claim: " + r.Total.ClaimPoint + "  Commi: " + r.Total.CommiPoint + "  Bonus: " + r.Total.BonusPoint + "  NTP: " + r.Total.NTP;
+        });
+    }
+
+    public void ButtonClick_PrintReport()
+    {
+        LoadReport((r, from, to) =>
+        {
+            if (printController != null)
+                printController.PrintSaleReport(r, from, to);
+        });
+    }
+
+    // The report over the chosen days; a refusal is shown as its message.
+    void LoadReport(Action<RetailerSaleReport_Response, DateTime, DateTime> onReport)
+    {
+        DateTime from = ReportFrom.SelectedDate, to = ReportTo.SelectedDate;
+        StartCoroutine(ServiceCall.Send<RetailerSaleReport_Response>(string.Format(Static_ServiceVariable.ServiceURL_RetailerSaleReport, from.ToString("yyyy-MM-dd"), to.ToString("yyyy-MM-dd")), false, _ErrorDialog, response =>
+        {
+            if (response.Status)
+                onReport(response, from, to);
+            else
+                _PopupMessageBox.ShowPopup(response.Message, ErrorSeverity.Warning);
         }));
     }
 

@@ -112,7 +112,8 @@ namespace GameHost
             Printer();
             var s = root.gameObject.AddComponent<TicketDetails>();
             s.txtBalance = UI.Text(root, "Balance");
-            s.TicketGrid = Grid<TicketGridAdapter>(root, "TicketGrid", "TicketRow",
+            var tickets = UI.Obj(root, "TicketPage").transform;
+            s.TicketGrid = Grid<TicketGridAdapter>(tickets, "TicketGrid", "TicketRow",
                 "TicketID", "TicketTime", "GameID", "DrawTime", "PlayPoint", "WinPoint", "ClaimPoint", "WinCoin:Image",
                 "ClaimBtn:Button", "CancelBtn:Button", "PrintBtn:Button", "DetailsBtn:Button", "MultiplyCoin:Image", "Result", "Multiply");
             s.TicketGrid.GameScript = s;
@@ -120,10 +121,31 @@ namespace GameHost
             s.TicketItemGrid = Grid<TicketItemGridAdapter>(s.DetailsWindow.transform, "TicketItemGrid", "ItemRow",
                 "Item", "Count", "ChanceType", "BackgroundImage:Image");
             UI.Button(s.DetailsWindow.transform, "CloseDetails", s.ButtonClick_CloseDetails);
+            ReportPage(root, s, tickets.gameObject);
             UI.Button(root, "Back", s.ButtonClick_Back);
             s._PopupMessageBox = UI.Popup(root);
             s._ErrorDialog = UI.ErrorBox(root, s.OnSystemError_Handler);
             return s;
+        }
+
+        // The sale report page beside the ticket list, each with its tab button (TicketTab, ReportTab):
+        // from and to dates (txtDateFrom, txtDateTo), ShowReport, PrintReport, ReportGrid of ReportRow
+        // cells and the totals (ReportTotal).
+        static void ReportPage(Transform root, TicketDetails s, GameObject tickets)
+        {
+            var page = UI.Obj(root, "ReportPage").transform;
+            s.ReportFrom = UI.Add<DateSelector>(page, "ReportFrom");
+            s.ReportFrom.txtDate = UI.Input(s.ReportFrom.transform, "txtDateFrom");
+            s.ReportTo = UI.Add<DateSelector>(page, "ReportTo");
+            s.ReportTo.txtDate = UI.Input(s.ReportTo.transform, "txtDateTo");
+            UI.Button(page, "ShowReport", s.ButtonClick_ShowReport, "Show");
+            UI.Button(page, "PrintReport", s.ButtonClick_PrintReport, "Print");
+            s.ReportGrid = Grid<RetailerSaleReportGridAdapter>(page, "ReportGrid", "ReportRow", "SaleDate", "SalePoint", "ClaimPoint", "Commi", "BONUS", "NTP");
+            s.txtReportTotal = UI.Text(page, "ReportTotal");
+            var tab = UI.Add<TabController>(root, "Tabs");
+            tab.TabPages = new[] { tickets, page.gameObject };
+            UI.Button(tab.transform, "TicketTab", () => tab.ButtonMouseClick(0), "Tickets");
+            UI.Button(tab.transform, "ReportTab", () => tab.ButtonMouseClick(1), "Report");
         }
 
         // The receipt printer, kept across scenes (one for the game and ticket scenes).

@@ -22,7 +22,7 @@ namespace GameServer
         const int OpenDraws = 11;
         static readonly string[] Routes = { "app/updatecheck", "settings/common", "retailer/login", "retailer/version", "retailer/logout", "retailer/games",
             "game/details", "game/advance", "ticket/post", "ticket/postadvance", "ticket/manualspin", "result/pre", "result/current", "result/list",
-            "ticket/list", "ticket/details", "ticket/claim", "ticket/cancel" };
+            "ticket/list", "ticket/details", "ticket/claim", "ticket/cancel", "retailer/salereport" };
 
         class Settings
         {
@@ -39,7 +39,7 @@ namespace GameServer
         {
             public int ID;
             public string Code, Password, Name;
-            public decimal Balance;
+            public decimal Balance, CommissionPercent, BonusPercent;
             public bool AutoBet, AutoClaim, ShowJackpot, ShowAllDraw;
             public int DrawSkipID;
             public List<int> Games = new List<int>();
@@ -164,7 +164,7 @@ namespace GameServer
                 object response = null;
                 if (path.Length >= 3 && path[0] == "api" && Routes.Contains(path[1] + "/" + path[2]))
                     lock (this)
-                        response = Route(path[1] + "/" + path[2], path.Length > 3 ? path[3] : "", body);
+                        response = Route(path[1] + "/" + path[2], string.Join("/", path.Skip(3)), body);
                 context.Response.StatusCode = response == null ? 404 : 200;
                 answer = response == null ? "" : JsonConvert.SerializeObject(response, new WholePoints());
             }
@@ -244,6 +244,19 @@ namespace GameServer
                     if (game == null || !DateTime.TryParseExact(arg, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out DateTime day))
                         return Fail("Unknown game or date.");
                     return new GetRecentResult_Response { Status = true, datalist = Schedule(game).Where(d => d.Result != null && d.DrawTime.Date == day).Reverse().Select(d => new GetRecentResult_Response.RecentResultList { Result = d.Result, DrawTime = d.DrawTime, Multiply = d.Multiply }).ToList() };
+                case "retailer/salereport":
+                    var days = arg.Split('/');
+                    if (days.Length != 2 || !DateTime.TryParseExact(days[0], "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out DateTime from)
+                        || !DateTime.TryParseExact(days[1], "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out DateTime to))
+                        return Fail("Unknown date.");
+                    if (from > to)
+                        return Fail("The from date is after the to date.");
+                    var sold = tickets.Where(t => t.Retailer == r && !t.Cancelled && t.TicketTime.Date >= from && t.TicketTime.Date <= to).ToList();
+                    return new RetailerSaleReport_Response
+                    {
+                        Status = true, RetailerName = r.Name, Total = SaleReport(r, to, sold),
+                        datalist = Enumerable.Range(0, (to - from).Days + 1).Select(i => from.AddDays(i)).Select(d => SaleReport(r, d, sold.Where(t => t.TicketTime.Date == d))).ToList()
+                    };
                 case "ticket/list":
                     return new RetailerTicketList_Response
                     {
@@ -401,6 +414,14 @@ namespace GameServer
         {
             t.Claim = t.Win;
             t.Retailer.Balance += t.Win;
+        }
+
+        // A day's (or the range's) row: the points sold and claimed, commission and bonus as the
+        // retailer's percents of the sale, and what is left (NTP).
+        static RetailerSaleReport_Response.SaleReport SaleReport(Retailer r, DateTime day, IEnumerable<Ticket> sold)
+        {
+            decimal sale = sold.Sum(t => t.Sale), claim = sold.Sum(t => t.Claim), commi = sale * r.CommissionPercent / 100, bonus = sale * r.BonusPercent / 100;
+            return new RetailerSaleReport_Response.SaleReport { SaleDate = day, SalePoint = sale, ClaimPoint = claim, CommiPoint = commi, BonusPoint = bonus, NTP = sale - claim - commi - bonus };
         }
 
         static TicketClaim_Response Receipt(Ticket t)

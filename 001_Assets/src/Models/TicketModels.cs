@@ -47,4 +47,25 @@ namespace Models
             public DateTime DrawTime { get; set; }
         }
     }
+
+    /// <summary>
+    /// The retailer's sale over a range of days: a row a day and the range's Total (its SaleDate
+    /// is the last day). NTP is sale - claim - commission - bonus.
+    /// </summary>
+    public class RetailerSaleReport_Response : ResponseBase
+    {
+        public string RetailerName { get; set; }
+        public SaleReport Total { get; set; }
+        public List<SaleReport> datalist { get; set; } = new List<SaleReport>();
+
+        public class SaleReport
+        {
+            public DateTime SaleDate { get; set; }
+            public decimal SalePoint { get; set; }
+            public decimal ClaimPoint { get; set; }
+            public decimal CommiPoint { get; set; }
+            public decimal BonusPoint { get; set; }
+            public decimal NTP { get; set; }
+        }
+    }
 }

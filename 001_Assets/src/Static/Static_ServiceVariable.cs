@@ -40,6 +40,8 @@ namespace Static
         public static string ServiceURL_TicketClaim => BaseURL + "api/ticket/claim/{0}";
         public static string ServiceURL_TicketCancel => BaseURL + "api/ticket/cancel/{0}";
         public static string ServiceURL_AdvanceDrawList => BaseURL + "api/game/advance";
+        // {0}, {1}: the first and the last day, yyyy-MM-dd.
+        public static string ServiceURL_RetailerSaleReport => BaseURL + "api/retailer/salereport/{0}/{1}";
 
         // Seconds.
         public const int ServiceRequestTimeout = 30;

@@ -84,6 +84,16 @@ namespace Assets.scripts.Print
                 () => new WinPrint().PrintCancel(BrandName, Terminal, r.GameName, r.TicketID, r.GameID, r.DrawTime, r.SalePoint, r.ActionTime, Logo));
         }
 
+        /// <summary>
+        /// The report's totals over the days from and to, printed now.
+        /// </summary>
+        public void PrintSaleReport(RetailerSaleReport_Response r, DateTime from, DateTime to)
+        {
+            var t = r.Total;
+            Print(() => AndroidPrinter.PrintSaleReport(BrandName, Terminal, r.RetailerName, from, to, t.SalePoint, t.ClaimPoint, t.CommiPoint, t.BonusPoint, t.NTP, DateTime.Now, Logo),
+                () => new WinPrint().PrintSaleReport(BrandName, Terminal, r.RetailerName, from, to, t.SalePoint, t.ClaimPoint, t.CommiPoint, t.BonusPoint, t.NTP, DateTime.Now, Logo));
+        }
+
         static WinPrint.ImagePrint ImageSet(GameType gameType)
         {
             switch (gameType)
