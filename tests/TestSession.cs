@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using Assets.scripts.Games;
 using GameHost;
@@ -58,6 +59,21 @@ namespace Tests
             Static_RuntimeVariable.Common_Request = new Common_Request { AccessCode = Static_ServiceVariable.AccessCode, AuthToken = r.AuthToken, RetailerID = r.ID, ShowAllDraw = r.ShowAllDraw, DrawSkipID = r.DrawSkipID, GameTypeID = (int)type };
             CommonSettings = Call<Sett_CommonKeyVal_Response>(Static_ServiceVariable.ServiceURL_SettKeyValList, Static_RuntimeVariable.Common_Request).datalist;
             SelectedGameType = type;
+        }
+
+        /// <summary>Posts "item=point ..." (chance 1) for the open draw of the session's game; returns the ticket number.</summary>
+        public static int Post(params string[] items)
+        {
+            var details = items.Select(x => x.Split('=')).Select(x => new TicketPost_Request.TicketDetails { ChanceID = 1, Item = x[0], Point = int.Parse(x[1]) }).ToList();
+            var c = Static_RuntimeVariable.Common_Request;
+            var r = Call<TicketPost_Response>(Static_ServiceVariable.ServiceURL_TicketPost, new TicketPost_Request
+            {
+                AccessCode = c.AccessCode, AuthToken = c.AuthToken, RetailerID = c.RetailerID, GameTypeID = c.GameTypeID,
+                GameID = Call<GetGameDetails_Response>(string.Format(Static_ServiceVariable.ServiceURL_GetGameDetails, c.GameTypeID), c).GameID, TotalAmount = details.Sum(x => x.Point), Details = details
+            });
+            Assert.True(r.Status, r.Message);
+            Retailer_Data.Balance = r.Balance;
+            return r.TicketID;
         }
 
         /// <summary>A fresh board for the game type, as the lobby leaves it before its scene opens.</summary>

@@ -40,20 +40,7 @@ namespace Tests
 
         static T Call<T>(string url, object body) => TestSession.Call<T>(url, body);
 
-        // Posts "item=point ..." for the open LC10 draw; returns the ticket number.
-        int Post(params string[] items)
-        {
-            var details = items.Select(x => x.Split('=')).Select(x => new TicketPost_Request.TicketDetails { ChanceID = 1, Item = x[0], Point = int.Parse(x[1]) }).ToList();
-            var c = Static_RuntimeVariable.Common_Request;
-            var r = Call<TicketPost_Response>(Static_ServiceVariable.ServiceURL_TicketPost, new TicketPost_Request
-            {
-                AccessCode = c.AccessCode, AuthToken = c.AuthToken, RetailerID = c.RetailerID, GameTypeID = c.GameTypeID,
-                GameID = Call<GetGameDetails_Response>(string.Format(Static_ServiceVariable.ServiceURL_GetGameDetails, c.GameTypeID), c).GameID, TotalAmount = details.Sum(x => x.Point), Details = details
-            });
-            Assert.True(r.Status, r.Message);
-            Retailer_Data.Balance = r.Balance;
-            return r.TicketID;
-        }
+        static int Post(params string[] items) => TestSession.Post(items);
 
         static string Text(string name) => GameObject.Find(name)?.GetComponent<Text>()?.text;
         static void Run(params string[] commands) => Array.ForEach(commands, c => Host.Run(c));
