@@ -13,8 +13,9 @@ using static Static.Static_RuntimeVariable;
 
 namespace Tests
 {
-    // Ticket scene, claim window and result history as the host builds them, against the server
-    // stand-in; RT1002 (no AutoClaim, balance 100) plays LC10, tickets posted over HTTP.
+    // Ticket scene (ticket list and sale report), claim window and result history as the host
+    // builds them, against the server stand-in; RT1002 (no AutoClaim, balance 100, commission 8%,
+    // bonus 1%) plays LC10, tickets posted over HTTP.
     [Collection("printer")]
     public class TicketTests : IDisposable
     {
@@ -41,6 +42,9 @@ namespace Tests
         static T Call<T>(string url, object body) => TestSession.Call<T>(url, body);
 
         static int Post(params string[] items) => TestSession.Post(items);
+
+        // Claims or cancels (url) the ticket.
+        static void Act(string url, int ticket) => Assert.True(Call<TicketClaim_Response>(string.Format(url, ticket), Static_RuntimeVariable.Common_Request).Status);
 
         static string Text(string name) => GameObject.Find(name)?.GetComponent<Text>()?.text;
         static void Run(params string[] commands) => Array.ForEach(commands, c => Host.Run(c));
@@ -176,6 +180,35 @@ namespace Tests
             Assert.True(Host.Until(() => Text("ResultRow 0/Result") == null));
             Run("click CloseResult");
             Assert.Null(GameObject.Find("ResultHistory"));
+        }
+
+        [Fact]
+        public void A_day_of_a_claimed_winner_a_loser_and_a_cancelled_ticket_shown_and_printed_a_backward_range_refused()
+        {
+            int won = Post("3=2");
+            Post("5=1");
+            server.CloseDraw((int)GameType.LC10, "3");
+            Act(Static_ServiceVariable.ServiceURL_TicketClaim, won);
+            Act(Static_ServiceVariable.ServiceURL_TicketCancel, Post("6=5"));
+
+            SceneManager.LoadScene(SceneName_TicketDetails);
+            Assert.True(Host.Until(() => GameObject.Find("ReportTab") != null));
+            Host.Run("click ReportTab");
+            Host.Run("click ShowReport");
+            Assert.True(Host.Until(() => Text("ReportRow 0/SalePoint") != null));
+            Assert.Equal(DateTime.Today.ToString("dd-MM-yyyy") + " 3 18 0.24 0.03 -15.27", string.Join(" ", new[] { "SaleDate", "SalePoint", "ClaimPoint", "Commi", "BONUS", "NTP" }.Select(v => Text("ReportRow 0/" + v))));
+            Assert.Null(Text("ReportRow 1/SalePoint"));
+            Assert.Equal("Sale: 3  Claim: 18  Commi: 0.24  Bonus: 0.03  NTP: -15.27", Text("ReportTotal"));
+
+            // The print fetches the report again: frames run two seconds for the answer.
+            var printed = PrintedPdf.Capture(() => { Host.Run("click PrintReport"); Host.Until(() => false, 2); }).Single();
+            foreach (var line in new[] { "RETAILER SALE REPORT", "Retailer Code: RT1002", "Retailer Name: Kiosk Two", "Date To: " + DateTime.Today.ToString("dd-MM-yyyy"),
+                "Total Sale Point: 3", "Total Claim Point: 18", "Total Commi Point: 0.24", "Total Bonus Point: 0.03", "Total NTP: -15.27" })
+                Assert.Contains(line, printed);
+
+            Host.Run("type txtDateFrom " + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"));
+            Host.Run("click ShowReport");
+            Assert.True(Host.Until(() => Text("PopupMessage") == "The from date is after the to date."));
         }
     }
 }
