@@ -307,6 +307,12 @@ namespace Tests
             Assert.Equal(10, Card(gc, "101", 3).Quantity);
             Keys("Tab", "Tab", "Tab", "Tab", "Tab", "Tab", "Tab", "Tab", "Tab");
             Assert.Equal(0, gc.tabControl.selectedIndex);
+
+            // An empty result matches no card: the page stays and the spin still completes.
+            Result_Data = new GetResult_Response { Result = "" };
+            gc.Event_OnResultSpinCompleted();
+            Assert.Equal(0, gc.tabControl.selectedIndex);
+            Assert.True(gc._IndicatorAnimation.gameObject.activeSelf);
         }
 
         [Fact]
@@ -318,6 +324,21 @@ namespace Tests
             gc.Event_OnTimer_StartSpin();
             Assert.True(Run(() => Text("txtLastResult") == "QS", 15));
             Assert.Equal(Draw_Data.DrawTime.ToString("hh:mm tt"), Text("txtLastDrawTime"));
+        }
+
+        [Fact]
+        public void Roulette_ball_keeps_its_size_when_the_wheel_is_enabled_again()
+        {
+            Login();
+            var gc = Open(GameType.European_Roulette);
+            var ball = (RectTransform)GameObject.Find("RouletteBall").transform;
+            for (int i = 0; i < 2; i++)
+            {
+                gc._ResultWheel.SetLastResult("5", "N");
+                Assert.Equal(new Vector2(40, 20), ball.sizeDelta);
+                gc._ResultWheel.gameObject.SetActive(false);
+                gc._ResultWheel.gameObject.SetActive(true);
+            }
         }
 
         public class Recorder : GameEventHandler
@@ -450,6 +471,7 @@ namespace Tests
             Assert.Equal("5", Text("txtBallResult"));
             line.ResetPreview();
             Assert.Null(GameObject.Find("FinishPreview"));
+            Assert.Null(preview.sprite);
             Assert.False(line.GetComponent<BoxCollider2D>().enabled);
             Assert.Empty(errors);
         }

@@ -7,12 +7,12 @@ using System.Threading;
 
 namespace Tests
 {
-    /// <summary>Reads what the default (CUPS-PDF) printer printed: the text of the PDFs that appear in ~/PDF during an action.</summary>
+    /// <summary>Reads what the default (CUPS-PDF) printer printed: the text of the PDFs that appear in ~/PDF during an action (format -bbox: each word with its place).</summary>
     static class PrintedPdf
     {
         static readonly string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 
-        public static string[] Capture(Action print, int pages = 1)
+        public static string[] Capture(Action print, int pages = 1, string format = "-layout")
         {
             Directory.CreateDirectory(Folder);
             Drain(); // jobs of earlier tests land before the snapshot
@@ -24,7 +24,7 @@ namespace Tests
                 Thread.Sleep(200);
             Drain();
             added = Directory.GetFiles(Folder, "*.pdf").Except(before).ToArray();
-            return added.OrderBy(f => File.GetLastWriteTime(f)).ThenBy(f => f).Select(f => Run("pdftotext", $"-layout \"{f}\" -")).ToArray();
+            return added.OrderBy(f => File.GetLastWriteTime(f)).ThenBy(f => f).Select(f => Run("pdftotext", $"{format} \"{f}\" -")).ToArray();
         }
 
         static void Drain()

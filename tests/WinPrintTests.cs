@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using WinPrinting;
 using Xunit;
 
@@ -102,8 +104,16 @@ namespace Tests
         {
             Assert.Contains("12 4", Ticket(Items("10=2", "12=4"), true, WinPrint.ImagePrint.LC12));
             Assert.Contains("KS 3", Ticket(Items("KS=3"), false, WinPrint.ImagePrint.Card_Joker));
-            // An item the set has no picture for cannot be drawn.
-            Assert.ThrowsAny<Exception>(() => new WinPrint().PrintTicket("LUCKY", "T", "LC10", 1, Draw, Draw, 1, Items("X=1"), "", "", false, false, WinPrint.ImagePrint.LC10));
+            // An item the set has no picture for prints without one.
+            Assert.Contains("10 1", Ticket(Items("10=1"), false, WinPrint.ImagePrint.LC10));
+        }
+
+        [Fact]
+        public void Lines_start_under_the_logo()
+        {
+            string words = PrintedPdf.Capture(() => new WinPrint().PrintClaim("LUCKY", "T-1001", "LC12", 42, 5001, Draw, 35, 180, Draw, "logo"), format: "-bbox").Single();
+            // The 64-unit logo stands at the 10-unit top margin.
+            Assert.True(double.Parse(Regex.Match(words, "yMin=\"([0-9.]+)\"[^>]*>FOR<").Groups[1].Value, CultureInfo.InvariantCulture) >= 74, words);
         }
     }
 }

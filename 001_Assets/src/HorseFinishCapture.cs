@@ -16,8 +16,9 @@ public class HorseFinishCapture : MonoBehaviour
     void OnEnable()
     {
         // The texture size must equal the capture rect below (400x225) so that ReadPixels fills it
-        // exactly.
-        screenCapture = new Texture2D(400, 225, TextureFormat.RGB24, false);
+        // exactly. It is made once and reused at each later enable.
+        if (screenCapture == null)
+            screenCapture = new Texture2D(400, 225, TextureFormat.RGB24, false);
 
         previewWindow.gameObject.SetActive(false);
 
@@ -43,7 +44,7 @@ public class HorseFinishCapture : MonoBehaviour
         if (!boxCollider2D) boxCollider2D = GetComponent<BoxCollider2D>();
 
         IsFinished = false;
-        previewWindow.sprite = null;
+        previewImage.sprite = null;
         previewWindow.gameObject.SetActive(false);
 
         // The line collider stays off for 2 seconds after a reset, so runners still touching it do
@@ -75,9 +76,9 @@ public class HorseFinishCapture : MonoBehaviour
         var screenVertex = Camera.main.WorldToScreenPoint(collidHorse.transform.position);
 
         // The 400x225 window starts 100 pixels left of and below the runner's screen position, so
-        // the runner is not centred in it.
-        captureArea.x = screenVertex.x - 100;
-        captureArea.y = screenVertex.y - 100;
+        // the runner is not centred in it; near an edge it is moved back inside the screen.
+        captureArea.x = Mathf.Clamp(screenVertex.x - 100, 0, Screen.width - captureArea.width);
+        captureArea.y = Mathf.Clamp(screenVertex.y - 100, 0, Screen.height - captureArea.height);
 
         screenCapture.ReadPixels(captureArea, 0, 0);
         screenCapture.Apply();

@@ -113,8 +113,8 @@ public class LoginScript : MonoBehaviour
     public void LoginValidate()
     {
         // Guards the on-screen login button as well, since it can be pressed while the keyboard
-        // path is blocked by the same lock.
-        if (Static.Static_RuntimeVariable.LockUserInput)
+        // path is blocked by the same lock; a login still pending waits the same way.
+        if (Static.Static_RuntimeVariable.LockUserInput || _LoginInProgress)
         {
             PopupDialog.ShowPopup(Static.Static_FixedVariable.Message_PleaseWait,
                                   Assets.scripts.Utility.ErrorSeverity.Warning);
@@ -131,8 +131,12 @@ public class LoginScript : MonoBehaviour
             return;
         }
 
+        // CallLoginApi clears it once the login and its version update have ended.
+        _LoginInProgress = true;
         StartCoroutine(CallLoginApi(Email, Password));
     }
+
+    private bool _LoginInProgress;
 
     /// <summary>
     /// On Windows player and editor the ID is a GUID generated once and kept in ZPlayerPrefs, so it
@@ -223,7 +227,7 @@ public class LoginScript : MonoBehaviour
                     };
                     // The scene changes only after the server accepts the running version for this
                     // retailer.
-                    StartCoroutine(UpdateVersionID());
+                    yield return StartCoroutine(UpdateVersionID());
                 }
                 else
                 {
@@ -237,6 +241,7 @@ public class LoginScript : MonoBehaviour
                                        Assets.scripts.Utility.ErrorSeverity.Danger, "Reload",
                                        Assets.scripts.Utility.ErrorCategory.Ethernet);
         }
+        _LoginInProgress = false;
     }
 
     IEnumerator UpdateVersionID()

@@ -250,9 +250,8 @@ public class gameSelection : MonoBehaviour
                 if (ReturnData.datalist.Count < 1)
                 {
                     BackToLoginScene();
-                    // This yield only pauses one frame; the checks below still run on the same
-                    // response after logout has started.
-                    yield return null;
+                    // Logout has started, so the checks below do not run on this response.
+                    yield break;
                 }
 
                 // If the previously selected game is not active for this retailer, jump straight
@@ -383,9 +382,9 @@ public class gameSelection : MonoBehaviour
             if (scrollRect != null)
             {
                 // The index is mapped evenly onto 0..1; with 5 games index 2 gives 0.5. With one
-                // game the divisor is zero, and the clamp then limits the result.
+                // game the divisor is kept at 1, so the position is 0.
                 scrollRect.horizontalNormalizedPosition =
-                    Mathf.Clamp((1f / (gameList.Count - 1f)) * Static_RuntimeVariable.LobbyPageSelectedGameIndex, 0f, 1f);
+                    Mathf.Clamp((1f / Mathf.Max(gameList.Count - 1f, 1f)) * Static_RuntimeVariable.LobbyPageSelectedGameIndex, 0f, 1f);
             }
         }
         else
@@ -396,7 +395,7 @@ public class gameSelection : MonoBehaviour
 
             if (scrollRect != null)
                 scrollRect.horizontalNormalizedPosition =
-                    Mathf.Clamp((1f / (gameList.Count - 1f)) * Static_RuntimeVariable.LobbyPageSelectedGameIndex, 0f, 1f);
+                    Mathf.Clamp((1f / Mathf.Max(gameList.Count - 1f, 1f)) * Static_RuntimeVariable.LobbyPageSelectedGameIndex, 0f, 1f);
         }
     }
 }

@@ -209,10 +209,11 @@ namespace WinPrinting
             {
                 // The _logo string only switches the logo on or off; the picture always comes from
                 // the embedded logo resource. It is centered on the 200-unit width: (200 - 64) / 2
-                // = 68.
+                // = 68, and the lines below start under it.
                 Image i = (Image)Properties.Resources.logo;
                 e.Graphics.DrawImage(i, (intDocumentSize - _logoSize) / 2, Top, _logoSize, _logoSize);
-                Top += intOffset_Small;
+                i.Dispose();
+                Top += _logoSize;
             }
 
             length = e.Graphics.MeasureString("FOR AMUSEMENT ONLY", this._printFontSmall);
@@ -363,7 +364,9 @@ namespace WinPrinting
                             for (int i = 0; i < intCount; i = i + 2)
                             {
                                 //image 1
-                                e.Graphics.DrawImage(GetImageByItemName(_details[i].Item, _imagePrint), (int)Left, (int)Top, _itemImageSize, _itemImageSize);
+                                using (Image itemImage = GetImageByItemName(_details[i].Item, _imagePrint))
+                                    if (itemImage != null)
+                                        e.Graphics.DrawImage(itemImage, (int)Left, (int)Top, _itemImageSize, _itemImageSize);
                                 // The picture takes the first 24 units of the column, so the item
                                 // text starts at x 34 while the point stays at x 60.
                                 e.Graphics.DrawString(_details[i].Item, this._printFontDetailsData, Brushes.Black, Left + _itemImageSize, Top);
@@ -374,7 +377,9 @@ namespace WinPrinting
                                 {
                                     // Reached only when a right-hand item exists; the same guard
                                     // as in the text-only branch keeps i + 1 in range.
-                                    e.Graphics.DrawImage(GetImageByItemName(_details[i + 1].Item, _imagePrint), (int)Left + lngthItemSubject * 2, (int)Top, _itemImageSize, _itemImageSize);
+                                    using (Image itemImage = GetImageByItemName(_details[i + 1].Item, _imagePrint))
+                                        if (itemImage != null)
+                                            e.Graphics.DrawImage(itemImage, (int)Left + lngthItemSubject * 2, (int)Top, _itemImageSize, _itemImageSize);
                                     e.Graphics.DrawString(_details[i + 1].Item, this._printFontDetailsData, Brushes.Black, Left + lngthItemSubject * 2 + _itemImageSize, Top);
                                     e.Graphics.DrawString(_details[i + 1].Point, this._printFontDetailsData, Brushes.Black, Left + lngthItemSubject * 3, Top);
                                 }
@@ -407,7 +412,9 @@ namespace WinPrinting
                         {
                             for (int i = 0; i < intCount; i++)
                             {
-                                e.Graphics.DrawImage(GetImageByItemName(_details[i].Item, _imagePrint), (int)Left, (int)Top, _itemImageSize, _itemImageSize);
+                                using (Image itemImage = GetImageByItemName(_details[i].Item, _imagePrint))
+                                    if (itemImage != null)
+                                        e.Graphics.DrawImage(itemImage, (int)Left, (int)Top, _itemImageSize, _itemImageSize);
                                 e.Graphics.DrawString(_details[i].Item, this._printFontDetailsData, Brushes.Black, Left + _itemImageSize, Top);
                                 e.Graphics.DrawString(_details[i].Point, this._printFontDetailsData, Brushes.Black, Left + lngthItemSubject + lngthItemSubject, Top);
                                 Top += intOffset_Small + _itemImageSize / 2;
@@ -434,6 +441,7 @@ namespace WinPrinting
                         BarcodeDraw barcode = BarcodeDrawFactory.GetSymbology(BarcodeSymbology.Code128);
                         Image imgBarCode = barcode.Draw(_barcode, intBarcodeHeight);
                         e.Graphics.DrawImage(imgBarCode, (intDocumentSize - imgBarCode.Width) / 2, Top, imgBarCode.Width, imgBarCode.Height);
+                        imgBarCode.Dispose();
                         Top += intBarcodeHeight;
 
                         SizeF lngthUniqueIDTitle = e.Graphics.MeasureString(_barcode, this._printBarcode);

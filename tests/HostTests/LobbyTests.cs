@@ -158,6 +158,15 @@ namespace Tests
         }
 
         [Fact]
+        public void Arrows_with_one_game_keep_the_scroll_at_its_start()
+        {
+            Open("RT1003", "0000", GameType.Spin_to_Win, json => json["Retailers"][2]["Games"] = new JArray(1));
+            Run("key RightArrow");
+            Assert.Equal("Spin_to_Win", Focused());
+            Assert.Equal(0f, UnityEngine.Object.FindObjectOfType<UnityEngine.UI.ScrollRect>().horizontalNormalizedPosition);
+        }
+
+        [Fact]
         public void Back_logs_out_to_the_login_scene()
         {
             Open("RT1001", "1234");

@@ -185,9 +185,8 @@ namespace Assets.scripts.Common
         public void OnPointerUp(PointerEventData eventData)
         {
             CancelInvoke("OnLongPress");
-            // Releasing over the multiply popup, or over a child of it, ends without a click; this
-            // reads pointerEnter's parent, so release must be over an object.
-            if ((PopupMultiplyObject != null && eventData.pointerEnter == PopupMultiplyObject) || eventData.pointerEnter.transform.parent.gameObject == PopupMultiplyObject)
+            // Releasing over the multiply popup, or over a child of it, ends without a click.
+            if (PopupMultiplyObject != null && (eventData.pointerEnter == PopupMultiplyObject || eventData.pointerEnter?.transform.parent?.gameObject == PopupMultiplyObject))
             {
                 return;
             }
@@ -221,7 +220,8 @@ namespace Assets.scripts.Common
             // All paths, including long-press clear, are ignored while input is locked.
             if (Static.Static_RuntimeVariable.LockUserInput) return;
 
-            if (btn == PointerEventData.InputButton.Left)
+            // A long press only clears this cell below, so it neither adds nor restricts.
+            if (btn == PointerEventData.InputButton.Left && !longPress)
             {
                 // Runs before adding, so with RestrictToSingleItem only one item keeps a nonzero
                 // bet.
@@ -313,7 +313,7 @@ namespace Assets.scripts.Common
             }
 
             // Runs after the add branch, so in erase mode a left click first adds and then clears
-            // the cell to 0. A long press clears as well.
+            // the cell to 0. A long press clears only this cell.
             if (btn == PointerEventData.InputButton.Left && Static.Static_RuntimeVariable.EraseModeEnabled || longPress)
             {
                 if (Quantity > 0)

@@ -345,6 +345,8 @@ namespace Assets.scripts.Games
 
         public void ButtonClick_EvenOdd_Left(string RandomAndChance)
         {
+            if (LockUserInput)
+                return;
             string[] Value = RandomAndChance.Split('_');
             var ChanceType = Convert.ToInt32(Value[1]);
             if (Value[0] == "l" || Value[0] == "h" || Value[0] == "e" || Value[0] == "o" || Value[0] == "r" || Value[0] == "b" || Value[0] == "aa" || Value[0] == "bb" || Value[0] == "cc" || Value[0] == "dd" || Value[0] == "ee" || Value[0] == "ff")
@@ -407,6 +409,8 @@ namespace Assets.scripts.Games
 
         public void ButtonClick_EvenOdd_Right(string RandomAndChance)
         {
+            if (LockUserInput)
+                return;
             // Mirror of the left-click handler, subtracting the chip from the same card groups
             // instead of adding it.
             string[] Value = RandomAndChance.Split('_');
@@ -876,8 +880,8 @@ namespace Assets.scripts.Games
                 if (tabControl != null)
                 {
                     // Brings up the tab that holds the card whose Item equals the result, so the
-                    // highlight below is visible.
-                    int TabSwitchIndex = _CardList.Where(x => x.Item == Result_Data.Result).FirstOrDefault().TabLocation;
+                    // highlight below is visible. With no such card the tab stays as it is.
+                    int TabSwitchIndex = _CardList.Where(x => x.Item == Result_Data.Result).FirstOrDefault()?.TabLocation ?? tabControl.selectedIndex;
                     tabControl.ButtonMouseClick(TabSwitchIndex);
                 }
                 //Sparkle Animation
@@ -900,7 +904,7 @@ namespace Assets.scripts.Games
                 //Tab Switch
                 if (tabControl != null)
                 {
-                    int TabSwitchIndex = _CardList.Where(x => x.Item == Result_Data.Result).FirstOrDefault().TabLocation;
+                    int TabSwitchIndex = _CardList.Where(x => x.Item == Result_Data.Result).FirstOrDefault()?.TabLocation ?? tabControl.selectedIndex;
                     tabControl.ButtonMouseClick(TabSwitchIndex);
                 }
 

@@ -114,8 +114,9 @@ namespace Assets.scripts.Timer {
             // Starting one second earlier makes the first repeating tick, which fires immediately,
             // show the server's current time.
             _CurrentTimeLocal = CurrentTime.AddSeconds(-1);
-            // Rounded up, so 59.2 seconds to draw becomes 60.
-            _TimeLeft = Mathf.Ceil(Convert.ToSingle((drawTime - _CurrentTimeLocal).TotalSeconds));
+            // Rounded up, so 59.2 seconds to draw becomes 60. Taken from the server's time, not
+            // the clock shifted back above.
+            _TimeLeft = Mathf.Ceil(Convert.ToSingle((drawTime - CurrentTime).TotalSeconds));
             _TimeLeftFalse = _TimeLeft;
 
             // Cancelled first so repeated calls do not stack several one-second clocks.

@@ -100,6 +100,8 @@ namespace Assets.scripts.Wheel
         private void OnEnable()
         {
             _IsSpin = false;
+            // A scaling cut short by a disable would otherwise block every later one.
+            isScaling = false;
             // The wheels stop one second apart. With RotationTime 5 the others are 4, 3 and 2
             // seconds, so RotationTime must stay above 3 or the later values reach zero or go
             // negative.
@@ -114,11 +116,13 @@ namespace Assets.scripts.Wheel
             // 3600 degrees, ten whole turns.
             RotateTotalAngle = NoOfRotation * 360;
 
-            // The ball's size is captured only here. The spin and the last-result display both
-            // scale relative to it, so for roulette this must run before either.
-            if (wheelStyle == WheelStyle.RouletteWheel)
+            // The ball's size is captured only here, at the first enable, before any shrink. The
+            // spin and the last-result display both scale relative to it, so for roulette this
+            // must run before either.
+            if (wheelStyle == WheelStyle.RouletteWheel && !BallSizeCaptured)
             {
                 BallOriginalSize = RouletteBall.GetComponent<RectTransform>().sizeDelta;
+                BallSizeCaptured = true;
             }
 
             //turn off all highligher
@@ -210,6 +214,7 @@ namespace Assets.scripts.Wheel
 
         bool isScaling = false;
         Vector2 BallOriginalSize;
+        bool BallSizeCaptured = false;
         /// <summary>
         /// Only one scaling runs at a time, so a call made while one is active is dropped. The lerp
         /// always starts from BallOriginalSize, not from the current size.
