@@ -222,14 +222,9 @@ namespace Tests
             // A press held half a second clears the card and is no click; a short one adds.
             Click("Chip_10");
             var card = Card(gc, "7");
-            var data = new PointerEventData(EventSystem.current) { pointerEnter = card.gameObject };
-            card.OnPointerDown(data);
-            Host.Frames(0.6f);
-            card.OnPointerUp(data);
+            TestSession.Press(card, 0.6f);
             Assert.Equal(0, card.Quantity);
-            card.OnPointerDown(data);
-            Host.Frames(0.2f);
-            card.OnPointerUp(data);
+            TestSession.Press(card, 0.2f);
             Assert.Equal(SelectedChip, card.Quantity);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using Assets.scripts.Common;
 using Assets.scripts.Games;
 using GameHost;
 using Models;
@@ -9,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Static;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static Static.Static_RuntimeVariable;
@@ -87,6 +89,15 @@ namespace Tests
             RepeatCardData.Clear();
             AdvanceSelectedCount = 0;
             LockUserInput = EraseModeEnabled = false;
+        }
+
+        /// <summary>A press on the card held for the given seconds of frames, then released over it.</summary>
+        public static void Press(PlayCards card, float seconds)
+        {
+            var data = new PointerEventData(EventSystem.current) { pointerEnter = card.gameObject };
+            card.OnPointerDown(data);
+            Host.Frames(seconds);
+            card.OnPointerUp(data);
         }
 
         /// <summary>The game scene as the host builds it, once its draw details have come.</summary>

@@ -157,11 +157,7 @@ namespace Tests
             Click("Random_5_1");
             Assert.Equal(5, gc._CardList.Count(c => c.Quantity > 0));
             // A long press clears its own card only.
-            var card = gc._CardList.First(c => c.Quantity > 0);
-            var press = new PointerEventData(EventSystem.current) { pointerEnter = card.gameObject };
-            card.OnPointerDown(press);
-            Host.Frames(0.6f);
-            card.OnPointerUp(press);
+            TestSession.Press(gc._CardList.First(c => c.Quantity > 0), 0.6f);
             Assert.Equal(4, gc._CardList.Count(c => c.Quantity > 0));
             Click("SpinButton");
             Assert.Equal(Message_SingleItemAllowed, Popup(gc));
