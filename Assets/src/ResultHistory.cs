@@ -37,8 +37,7 @@ public class ResultHistory : MonoBehaviour
         // The object is activated before the coroutine starts, because a coroutine cannot be
         // started on an inactive object.
         this.gameObject.SetActive(true);
-        DateTime dateNow = DateTime.Now;
-        StartCoroutine(CollectResultData(dateNow));
+        StartCoroutine(CollectResultData(DateTime.Now));
     }
 
     public IEnumerator CollectResultData(DateTime date)

@@ -216,8 +216,7 @@ public class gameSelection : MonoBehaviour
     //Ask the server which games are enabled for the current retailer.
     private IEnumerator GetGameListByRetailerID()
     {
-        var stringData = JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request);
-        var bytedata = new UTF8Encoding().GetBytes(stringData);
+        var bytedata = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         var url = Static_ServiceVariable.ServiceURL_RetailerGameList;
         using (var www = UnityWebRequest.Get(url))
         {
@@ -229,7 +228,7 @@ public class gameSelection : MonoBehaviour
             yield return www.SendWebRequest();
             if (www.error == null)
             {
-                var ReturnData = JsonConvert.DeserializeObject<Models.RetailerGameList_Response>(www.downloadHandler.text);
+                JsonConvert.DeserializeObject<Models.RetailerGameList_Response>(www.downloadHandler.text);
                 // On a false status every button is hidden; on success only buttons the server
                 // lists are changed, and buttons it omits keep their current state.
                 if (ReturnData.Status)
@@ -284,8 +283,7 @@ public class gameSelection : MonoBehaviour
 
     private IEnumerator RetailerLogOut()
     {
-        var stringData = JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request);
-        var bytedata = new UTF8Encoding().GetBytes(stringData);
+        var bytedata = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         var url = Static_ServiceVariable.ServiceURL_RetailerLogout;
         using (var www = UnityWebRequest.Get(url))
         {
@@ -297,7 +295,7 @@ public class gameSelection : MonoBehaviour
             yield return www.SendWebRequest();
             if (www.error == null)
             {
-                var ReturnData = JsonConvert.DeserializeObject<Models.ResponseBase>(www.downloadHandler.text);
+                JsonConvert.DeserializeObject<Models.ResponseBase>(www.downloadHandler.text);
                 // Local retailer data and the token are cleared on any reply that has no transport
                 // error, whatever the response body says.
                 Static_RuntimeVariable.Retailer_Data_clear();

@@ -210,7 +210,7 @@ namespace WinPrinting
                 // The _logo string only switches the logo on or off; the picture always comes from
                 // the embedded logo resource. It is centered on the 200-unit width: (200 - 64) / 2
                 // = 68, and the lines below start under it.
-                Image i = (Image)Properties.Resources.logo;
+                Image i = Properties.Resources.logo;
                 e.Graphics.DrawImage(i, (intDocumentSize - _logoSize) / 2, Top, _logoSize, _logoSize);
                 i.Dispose();
                 Top += _logoSize;
@@ -333,7 +333,6 @@ namespace WinPrinting
                     // Point, Item, Point at x 10, 60, 110 and 160. The single layout places Point
                     // at x 110.
                     int lngthItemSubject = 50;
-                    int lngthPointSubject = 15;
 
                     if (_DoubleRow)
                     {
@@ -366,7 +365,7 @@ namespace WinPrinting
                                 //image 1
                                 using (Image itemImage = GetImageByItemName(_details[i].Item, _imagePrint))
                                     if (itemImage != null)
-                                        e.Graphics.DrawImage(itemImage, (int)Left, (int)Top, _itemImageSize, _itemImageSize);
+                                        e.Graphics.DrawImage(itemImage, Left, Top, _itemImageSize, _itemImageSize);
                                 // The picture takes the first 24 units of the column, so the item
                                 // text starts at x 34 while the point stays at x 60.
                                 e.Graphics.DrawString(_details[i].Item, this._printFontDetailsData, Brushes.Black, Left + _itemImageSize, Top);
@@ -379,7 +378,7 @@ namespace WinPrinting
                                     // as in the text-only branch keeps i + 1 in range.
                                     using (Image itemImage = GetImageByItemName(_details[i + 1].Item, _imagePrint))
                                         if (itemImage != null)
-                                            e.Graphics.DrawImage(itemImage, (int)Left + lngthItemSubject * 2, (int)Top, _itemImageSize, _itemImageSize);
+                                            e.Graphics.DrawImage(itemImage, Left + lngthItemSubject * 2, Top, _itemImageSize, _itemImageSize);
                                     e.Graphics.DrawString(_details[i + 1].Item, this._printFontDetailsData, Brushes.Black, Left + lngthItemSubject * 2 + _itemImageSize, Top);
                                     e.Graphics.DrawString(_details[i + 1].Point, this._printFontDetailsData, Brushes.Black, Left + lngthItemSubject * 3, Top);
                                 }
@@ -414,7 +413,7 @@ namespace WinPrinting
                             {
                                 using (Image itemImage = GetImageByItemName(_details[i].Item, _imagePrint))
                                     if (itemImage != null)
-                                        e.Graphics.DrawImage(itemImage, (int)Left, (int)Top, _itemImageSize, _itemImageSize);
+                                        e.Graphics.DrawImage(itemImage, Left, Top, _itemImageSize, _itemImageSize);
                                 e.Graphics.DrawString(_details[i].Item, this._printFontDetailsData, Brushes.Black, Left + _itemImageSize, Top);
                                 e.Graphics.DrawString(_details[i].Point, this._printFontDetailsData, Brushes.Black, Left + lngthItemSubject + lngthItemSubject, Top);
                                 Top += intOffset_Small + _itemImageSize / 2;

@@ -90,8 +90,6 @@ namespace Assets.scripts.Games
             if (flashWindow != null)
             {
                 // LastOpenedGame is only updated when a flash window exists in the scene.
-                int LastGameId = LastOpenedGame;
-                int CurrentGameId = Common_Request.GameTypeID;
                 LastOpenedGame = Common_Request.GameTypeID;
             }
 
@@ -488,8 +486,8 @@ namespace Assets.scripts.Games
             // kind other than "r" is treated as a column.
             string[] Value = senderName.Split('_');
             var IsRow = Value[0] == "r";
-            var Index = new int?(Convert.ToInt32(Value[1]));
-            var ChanceType = new int?(Convert.ToInt32(Value[2]));
+            var Index = Convert.ToInt32(Value[1]);
+            var ChanceType = Convert.ToInt32(Value[2]);
             int selectedTab = 0;
             if (tabControl != null)
                 selectedTab = tabControl.selectedIndex;
@@ -541,7 +539,7 @@ namespace Assets.scripts.Games
             if (LockUserInput)
                 return;
             // Each saved card gets exactly its saved points. Other cards are left as they are.
-            RepeatCardData.ForEach(item => _CardList.Where(x => x.Item == item.Item && x.ChanceType == item.ChanceID).FirstOrDefault().SetQuantity(Convert.ToInt32(item.Point)));
+            RepeatCardData.ForEach(item => _CardList.Where(x => x.Item == item.Item && x.ChanceType == item.ChanceID).FirstOrDefault().SetQuantity(item.Point));
             _PopupMessageBox.ShowPopup(Message_BoardRepeated, ErrorSeverity.Info);
             UpdateTotalText();
         }

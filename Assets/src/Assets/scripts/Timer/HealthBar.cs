@@ -235,7 +235,7 @@ namespace Assets.scripts.Timer {
             if (_frameTimer > 1.0f) {
                 // One is subtracted from the shown value; at 1 second or less the label is blank.
                 var displayTime = Math.Floor(_TimeLeftFalse) - 1;
-                txtTimeLeft.text = displayTime > 0 ? SecongToMinSec(displayTime, !MinuteSeconds).ToString() : string.Empty;
+                txtTimeLeft.text = displayTime > 0 ? SecongToMinSec(displayTime, !MinuteSeconds) : string.Empty;
                 _frameTimer = 0;
             }
 

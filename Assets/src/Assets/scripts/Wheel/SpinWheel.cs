@@ -85,9 +85,9 @@ namespace Assets.scripts.Wheel
 
         #endregion
         #region ADUIO
-        private float RotationTime_2 = (float)4;
-        private float RotationTime_3 = (float)3;
-        private float RotationTime_4 = (float)2;
+        private float RotationTime_2 = 4f;
+        private float RotationTime_3 = 3f;
+        private float RotationTime_4 = 2f;
         private AudioClip MainAudioClip;
         [SerializeField]
         private AudioClip BallDropSound;
