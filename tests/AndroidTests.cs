@@ -34,7 +34,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Prefs);
             File.Delete(Output);
             PlayerPrefs.DeleteAll();
-            ZPlayerPrefs.Initialize(Static_SettingsVariable.ZPlayerPrefabPass, Static_SettingsVariable.ZPlayerPrefabSalt);
+            ZPlayerPrefs.Initialize(Static_SettingsVariable.ZPlayerPrefsPass, Static_SettingsVariable.ZPlayerPrefsSalt);
             Static_PrinterVariable.IsConnected = Static_PrinterVariable.HasError = false;
             Static_RuntimeVariable.Retailer_Data = new RetailerLogin_Response { Code = "T-1001" };
             Application.platform = RuntimePlatform.Android;

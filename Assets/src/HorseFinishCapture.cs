@@ -50,7 +50,7 @@ public class HorseFinishCapture : MonoBehaviour
         // The line collider stays off for 2 seconds after a reset, so runners still touching it do
         // not trigger a capture right away.
         if (boxCollider2D != null) boxCollider2D.enabled = false;
-        StartCoroutine(ActiveRigidbody());
+        StartCoroutine(EnableCollider());
     }
 
     public void HidePreview()
@@ -58,7 +58,7 @@ public class HorseFinishCapture : MonoBehaviour
         previewWindow.gameObject.SetActive(false);
     }
 
-    IEnumerator ActiveRigidbody()
+    IEnumerator EnableCollider()
     {
         yield return new WaitForSeconds(2f);
         if (boxCollider2D != null) boxCollider2D.enabled = true;

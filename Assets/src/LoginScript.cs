@@ -27,7 +27,7 @@ public class LoginScript : MonoBehaviour
         // then. A failed version check leaves it locked, so the user can only quit.
         Static.Static_RuntimeVariable.LockUserInput = true;
         // Must run before any ZPlayerPrefs read or write below, including the device ID lookup.
-        ZPlayerPrefs.Initialize(Static.Static_SettingsVariable.ZPlayerPrefabPass, Static.Static_SettingsVariable.ZPlayerPrefabSalt);
+        ZPlayerPrefs.Initialize(Static.Static_SettingsVariable.ZPlayerPrefsPass, Static.Static_SettingsVariable.ZPlayerPrefsSalt);
         if (ZPlayerPrefs.HasKey(Static.Static_FixedVariable.Key_UserName)) TextEmail.text = ZPlayerPrefs.GetString(Static.Static_FixedVariable.Key_UserName);
         if (ZPlayerPrefs.HasKey(Static.Static_FixedVariable.Key_Password)) TextPassword.text = ZPlayerPrefs.GetString(Static.Static_FixedVariable.Key_Password);
 
@@ -176,7 +176,7 @@ public class LoginScript : MonoBehaviour
             case RuntimePlatform.Android: paraPlatformID = 3; break;
             default: paraPlatformID = 5; break;
         }
-        var localhost = Static.Static_ServiceVariable.ServiceURL_RetailerLogin;
+        var url = Static.Static_ServiceVariable.ServiceURL_RetailerLogin;
 
         // The same device identifier is sent as both DeviceID and SystemID; the location and
         // network fields are sent empty.
@@ -198,7 +198,7 @@ public class LoginScript : MonoBehaviour
         byte[] jsonData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(myLogin));
         // PostWwwForm builds a form body, but the upload handler is replaced just below, so the
         // raw JSON is what is actually sent.
-        using (var www = UnityEngine.Networking.UnityWebRequest.PostWwwForm(localhost, "POST"))
+        using (var www = UnityEngine.Networking.UnityWebRequest.PostWwwForm(url, "POST"))
         {
             www.timeout = Static.Static_ServiceVariable.ServiceRequestTimeout;
             www.uploadHandler = new UnityEngine.Networking.UploadHandlerRaw(jsonData);
@@ -380,8 +380,8 @@ public class LoginScript : MonoBehaviour
         };
 
         byte[] jsonData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static.Static_RuntimeVariable.Common_Request));
-        var localhost = Static.Static_ServiceVariable.ServiceURL_SettKeyValList;
-        using (var www = UnityEngine.Networking.UnityWebRequest.Get(localhost))
+        var url = Static.Static_ServiceVariable.ServiceURL_SettKeyValList;
+        using (var www = UnityEngine.Networking.UnityWebRequest.Get(url))
         {
             www.timeout = Static.Static_ServiceVariable.ServiceRequestTimeout;
             www.uploadHandler = new UnityEngine.Networking.UploadHandlerRaw(jsonData);

@@ -206,9 +206,9 @@ public class OldResultCard : MonoBehaviour{
 				case GameType.Spin2WinTwist:
 					// IndexOf returns -1 for a result missing from the list, which makes the
 					// sprite lookup throw, so each result list must match the sprite array order.
-					var ZeroRow = Static_ResultList.ResultList_SC.IndexOf(Result);
+					var ResultValue_SC = Static_ResultList.ResultList_SC.IndexOf(Result);
 					if (imgResult != null)
-					    imgResult.sprite = resultImages[ZeroRow];
+					    imgResult.sprite = resultImages[ResultValue_SC];
 					// Keeps the first five characters of the draw time, for example "10:45:00"
 					// becomes "10:45". The string must be at least five characters long.
 					txtDrawTime.text = DrawTime.Substring(0, 5);

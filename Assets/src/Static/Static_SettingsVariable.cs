@@ -9,8 +9,8 @@ namespace Static
     /// </summary>
     public static class Static_SettingsVariable
     {
-        public const string ZPlayerPrefabPass = "rt-client-prefs";
-        public const string ZPlayerPrefabSalt = "rt-client-salt";
+        public const string ZPlayerPrefsPass = "rt-client-prefs";
+        public const string ZPlayerPrefsSalt = "rt-client-salt";
 
         static int GameTypeID => (int)Static_RuntimeVariable.SelectedGameType;
 

@@ -49,8 +49,8 @@ namespace Assets.scripts.Common
             {
                 // Clears the selected state on every chip in the scene so exactly this one shows
                 // as selected; each chip needs an Animator.
-                foreach (var moveable in FindObjectsOfType<CasinoChip>())
-                    moveable.GetComponent<Animator>().SetBool("Selected", false);
+                foreach (var chip in FindObjectsOfType<CasinoChip>())
+                    chip.GetComponent<Animator>().SetBool("Selected", false);
 
                 m_Animator.SetBool("Selected", true);
 

@@ -27,10 +27,10 @@ namespace Assets.scripts.common
         {
             // Trimming commas keeps an empty or edge-comma string from yielding empty entries that
             // int.Parse would reject.
-            var vv = ZPlayerPrefs.GetString(Static.Static_FixedVariable.key_FavList).Trim(',');
+            var storedFavList = ZPlayerPrefs.GetString(Static.Static_FixedVariable.key_FavList).Trim(',');
             var fav_GameList = new List<int>();
-            if (!string.IsNullOrEmpty(vv))
-                fav_GameList = vv.Split(',').Select(int.Parse).ToList();
+            if (!string.IsNullOrEmpty(storedFavList))
+                fav_GameList = storedFavList.Split(',').Select(int.Parse).ToList();
 
             // Removal always succeeds, but adding is refused once five favourites exist, so the
             // list never grows past five through this method.

@@ -258,8 +258,8 @@ namespace Assets.scripts.Timer {
         /// The second argument is passed as !MinuteSeconds, so when it is false the raw seconds are
         /// returned and when true the value is formatted as mm:ss, e.g. 125 gives "02:05".
         /// </summary>
-        private string SecongToMinSec(double seconds, bool onlySeconds) {
-            if (!onlySeconds) { return seconds.ToString(); }
+        private string SecongToMinSec(double seconds, bool asMinutesSeconds) {
+            if (!asMinutesSeconds) { return seconds.ToString(); }
 
             var spanNumber = new TimeSpan(0, 0, Convert.ToInt32(seconds));
             return string.Format("{0:00}:{1:00}", (int)spanNumber.TotalMinutes, spanNumber.Seconds);
