@@ -160,7 +160,7 @@ namespace Tests
             Debug.LogWarning("not an exception");
             Assert.False(box.gameObject.activeSelf);
             new GameObject("Failing").AddComponent<Failing>();
-            Engine.Frame(0.02f);
+            Engine.Frame(Host.FrameSeconds);
             Assert.True(box.gameObject.activeSelf);
             Assert.False(windowBox.gameObject.activeSelf);
             Assert.Contains("boom", box.txtMessage.text);

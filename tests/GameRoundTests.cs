@@ -364,7 +364,7 @@ namespace Tests
                 bar.EventCompleteListener = go.AddComponent<Recorder>();
             });
             SceneManager.LoadScene("Countdown");
-            Engine.Frame(0.02f);
+            Engine.Frame(Host.FrameSeconds);
             var now = DateTime.Now;
             bar.StartTimer(now.AddSeconds(19), now, 60);
             var locks = new List<string>();

@@ -313,7 +313,7 @@ public class LoginScript : MonoBehaviour
     public void LoadNextScene()
     {
         Static.Static_RuntimeVariable.SelectedGameType = Static.GameType.LCAbc;
-        Static.Static_RuntimeVariable.Common_Request.GameTypeID = 42;
+        Static.Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.LCAbc;
         SceneManager.LoadScene(Static.Static_FixedVariable.SceneName_GM_Abc);
         
         // With SelectedGameType fixed to LCAbc just above, the chain below always takes the LCAbc

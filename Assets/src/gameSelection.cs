@@ -71,42 +71,42 @@ public class gameSelection : MonoBehaviour
         {
             case 1: //Spin To Win
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.Spin_to_Win;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 1;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.Spin_to_Win;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_9);
                 break;
             case 2: //Andar Bahar
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.Andar_Bahar;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 2;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.Andar_Bahar;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_DC);
                 break;
             case 3: //Triple Chance Andar
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.Triple_Chance;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 3;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.Triple_Chance;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_TCA);
                 break;
             case 7: //Card Joker
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.Card_Joker;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 7;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.Card_Joker;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_12);
                 break;
             case 10: //12 Twist
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.Card_12Twist;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 10;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.Card_12Twist;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_12Twist);
                 break;
             case 16: //Lucky Card 10
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.LC10;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 16;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.LC10;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_LC10);
                 break;
             case 17: //Lucky Card 12
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.LC12;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 17;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.LC12;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_LC12);
                 break;
             case 42: //Lucky Card ABC
                 Static_RuntimeVariable.SelectedGameType = Static.GameType.LCAbc;
-                Static_RuntimeVariable.Common_Request.GameTypeID = 42;
+                Static_RuntimeVariable.Common_Request.GameTypeID = (int)Static.GameType.LCAbc;
                 SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_Abc);
                 break;
             default:
@@ -228,7 +228,7 @@ public class gameSelection : MonoBehaviour
             yield return www.SendWebRequest();
             if (www.error == null)
             {
-                JsonConvert.DeserializeObject<Models.RetailerGameList_Response>(www.downloadHandler.text);
+                var ReturnData = JsonConvert.DeserializeObject<Models.RetailerGameList_Response>(www.downloadHandler.text);
                 // On a false status every button is hidden; on success only buttons the server
                 // lists are changed, and buttons it omits keep their current state.
                 if (ReturnData.Status)

@@ -87,7 +87,7 @@ namespace Tests
             Open("RT1003", "0000", GameType.LCAbc);
             Assert.True(Host.Until(() => Scene == SceneName_GM_9));
             Assert.Equal(GameType.Spin_to_Win, Static_RuntimeVariable.SelectedGameType);
-            Assert.Equal(1, Static_RuntimeVariable.Common_Request.GameTypeID);
+            Assert.Equal((int)GameType.Spin_to_Win, Static_RuntimeVariable.Common_Request.GameTypeID);
         }
 
         [Fact]

@@ -74,7 +74,7 @@ namespace Tests
             Assert.Equal("RT1001", Static_RuntimeVariable.Retailer_Data.Code);
             Assert.Equal(1, Static_RuntimeVariable.Common_Request.RetailerID);
             Assert.NotEmpty(Static_RuntimeVariable.Common_Request.AuthToken);
-            Assert.Equal(42, Static_RuntimeVariable.Common_Request.GameTypeID);
+            Assert.Equal((int)GameType.LCAbc, Static_RuntimeVariable.Common_Request.GameTypeID);
             Assert.Equal(11, Static_RuntimeVariable.SelectedChip);
         }
 
